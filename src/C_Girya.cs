@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class C_Girya : MonoBehaviour {
+
+	public bool isBusy;
+	
+}

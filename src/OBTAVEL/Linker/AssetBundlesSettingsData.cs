@@ -1,0 +1,9 @@
+/*
+ * Empty settings class, holding no data or behavior.
+ */
+namespace OBTAVEL.Linker
+{
+  public class AssetBundlesSettingsData
+  {
+  }
+}
