@@ -22,6 +22,7 @@ public class C_Menu : MonoBehaviour
     void Start()
     {
         f_CheckLang();
+        PlayerPrefs.SetString("LastScene", "Scene1");
         mv_peppa.f_DressPattern(21);
         StartCoroutine("f_StartAction");
     }
@@ -46,13 +47,13 @@ public class C_Menu : MonoBehaviour
     }
     public void f_Play2()
     {
-        C_AudioController.f_Sound(_clips[UnityEngine.Random.Range(0, _clips2.Count)], sound);
+        C_AudioController.f_Sound(_clips2[UnityEngine.Random.Range(0, _clips2.Count)], sound);
         C_Scene3Controll.level = C_Enums.Level.Easy;
         OBTAVEL.SceneLoader.SwitchToScene(OBTAVEL.Scenes.LivingRoom, OBTAVEL.SceneManagement.TransitionMethod.Instant, -1, UnityEngine.SceneManagement.LoadSceneMode.Single);
      }
     public void f_Play4()
     {
-        C_AudioController.f_Sound(_clips[UnityEngine.Random.Range(0, _clips2.Count)], sound);
+        C_AudioController.f_Sound(_clips2[UnityEngine.Random.Range(0, _clips2.Count)], sound);
         C_Scene3Controll.level = C_Enums.Level.Hard;
         OBTAVEL.SceneLoader.SwitchToScene(OBTAVEL.Scenes.LivingRoom, OBTAVEL.SceneManagement.TransitionMethod.Instant, -1, UnityEngine.SceneManagement.LoadSceneMode.Single);
     }

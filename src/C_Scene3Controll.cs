@@ -463,6 +463,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
         game_over = true;
 
         _win = true;
+        PlayerPrefs.SetInt ("Win", PlayerPrefs.GetInt ("Win") + 1);
         speedControl.SetActive (false);
         StartCoroutine ("f_ShowTask");
     }
@@ -623,6 +624,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
         poolContainer = GameObject.Find ("PoolItems");
         poolGirya = GameObject.Find ("PoolGirya");
 
+        mv_need_suit = int.Parse (f_Parse (ml_BottomItems [Random.Range (0, ml_BottomItems.Count)].name) [0]);
         if (mv_need_suit != 1)
             mv_body.transform.parent.GetComponent<SpriteRenderer> ().enabled = false;
 
@@ -1839,6 +1841,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
 
         girya.transform.parent = Instance.mv_MoveGmo.transform.GetChild(0);
         girya.transform.parent = poolGirya.transform;
+        girya.SetActive (false);
 
         girya.GetComponent<SpriteRenderer> ().sortingOrder = -15;
         girya.transform.localPosition = Vector3.zero;

@@ -29,7 +29,7 @@ public class C_Scene5Controll : MonoBehaviour
 
     IEnumerator f_CutScene()
     {
-        if (C_AudioController._local.Equals("ru"))
+        if (C_AudioController._local.Equals(Languages.Language.Russian))
         {
             C_AudioController.f_PappaBackWithTheShopping(null);
         }

@@ -55,6 +55,7 @@ public class C_Sound : MonoBehaviour
 
     public void f_OnSound()
     {
+        PlayerPrefs.SetInt(C_SoundControll.SoundKey, on_sound ? 1 : 0);
         if (on_sound)
         {
             foreach (GameObject Mus in ml_sound)

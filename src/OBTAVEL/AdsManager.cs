@@ -4,7 +4,6 @@ using OBTAVEL.ADS;
 using OBTAVEL.ADS.TargetAd;
 using DG.Tweening;
 using UnityEngine;
-using OBTAVEL.PromoModule;
 
 namespace OBTAVEL
 {

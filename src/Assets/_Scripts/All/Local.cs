@@ -1,0 +1,4 @@
+namespace Assets._Scripts.All
+{
+    public enum Local { RUS, ENG }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class C_TopBarItem : MonoBehaviour {
+
+	public C_Enums.topItems bar;
+}

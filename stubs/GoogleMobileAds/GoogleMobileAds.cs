@@ -1,0 +1,177 @@
+// Stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api): a plain ad service. LoadAd reports
+// OnAdLoaded on the coming frame; a full-screen ad shown stays MobileAds.ShowSeconds of game time, then a rewarded
+// video rewards, and the ad closes (MobileAds.CloseAd() closes it at once, unrewarded). Shows and hides print "ad: ...".
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+	public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+
+	public class AdSize
+	{
+		public static readonly AdSize Banner = new AdSize(320, 50);
+		public static readonly AdSize SmartBanner = new AdSize(0, 0);
+		public int Width { get; }
+		public int Height { get; }
+		public AdSize(int width, int height) { Width = width; Height = height; }
+	}
+
+	public class AdRequest
+	{
+		public Dictionary<string, string> Extras { get; private set; }
+		public bool ChildDirected { get; private set; }
+
+		public class Builder
+		{
+			readonly AdRequest request = new AdRequest { Extras = new Dictionary<string, string>() };
+			public Builder AddExtra(string key, string value) { request.Extras[key] = value; return this; }
+			public Builder TagForChildDirectedTreatment(bool tag) { request.ChildDirected = tag; return this; }
+			public AdRequest Build() => request;
+		}
+	}
+
+	public class AdFailedToLoadEventArgs : EventArgs { public string Message { get; set; } }
+
+	public class Reward : EventArgs
+	{
+		public string Type { get; set; }
+		public double Amount { get; set; }
+	}
+
+	public static class MobileAds
+	{
+		public static float ShowSeconds = 2f;
+		internal static AdBase showing;
+		internal static float shown_at;
+
+		public static void SetiOSAppPauseOnBackground(bool pause) { }
+
+		// The user closes the full-screen ad on screen now; a rewarded video closed so gives no reward.
+		public static void CloseAd() => showing?.Close(false);
+
+		internal static void Later(float seconds, Action action)
+		{
+			float from = Time.time;
+			Action tick = null;
+			tick = () =>
+			{
+				if (Time.time < from) Host.OnFrame -= tick; // the host was reset
+				else if (Time.time >= from + seconds) { Host.OnFrame -= tick; action(); }
+			};
+			Host.OnFrame += tick;
+		}
+	}
+
+	public abstract class AdBase
+	{
+#pragma warning disable CS0067 // nothing fails to load, nobody leaves the app
+		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+#pragma warning restore CS0067
+		protected readonly string kind;
+		protected bool loaded, destroyed;
+
+		internal AdBase(string kind) { this.kind = kind; }
+
+		protected void Load() => MobileAds.Later(0f, () =>
+		{
+			if (destroyed) return;
+			loaded = true;
+			Changed();
+			OnAdLoaded?.Invoke(this, EventArgs.Empty);
+		});
+
+		public bool IsLoaded() => loaded;
+		public string MediationAdapterClassName() => "GoogleMobileAds.Stand-in";
+
+		public virtual void Show()
+		{
+			if (!loaded || MobileAds.showing != null && Time.time >= MobileAds.shown_at) return;
+			MobileAds.showing = this;
+			MobileAds.shown_at = Time.time;
+			Host.Print("ad: " + kind + " shown");
+			OnAdOpening?.Invoke(this, EventArgs.Empty);
+			Started();
+			MobileAds.Later(MobileAds.ShowSeconds, () => Close(true));
+		}
+
+		internal void Close(bool finished)
+		{
+			if (MobileAds.showing != this) return;
+			MobileAds.showing = null;
+			loaded = false;
+			if (finished) Finished();
+			Host.Print("ad: " + kind + " closed");
+			OnAdClosed?.Invoke(this, EventArgs.Empty);
+		}
+
+		public void Destroy()
+		{
+			destroyed = true;
+			loaded = false;
+			Changed();
+		}
+
+		protected virtual void Changed() { }
+		protected virtual void Started() { }
+		protected virtual void Finished() { }
+	}
+
+	public class BannerView : AdBase
+	{
+		AdPosition position;
+		bool visible, shown;
+
+		public BannerView(string adUnitId, AdSize size, AdPosition position) : base("banner") { this.position = position; }
+
+		public void LoadAd(AdRequest request) => Load();
+		public override void Show() { visible = true; Changed(); }
+		public void Hide() { visible = false; Changed(); }
+
+		public void SetPosition(AdPosition position)
+		{
+			this.position = position;
+			if (shown) Host.Print("ad: banner moved to " + position);
+		}
+
+		protected override void Changed()
+		{
+			if (shown == (visible && loaded)) return;
+			shown = !shown;
+			Host.Print(shown ? "ad: banner shown at " + position : "ad: banner hidden");
+		}
+	}
+
+	public class InterstitialAd : AdBase
+	{
+		public InterstitialAd(string adUnitId) : base("interstitial") { }
+		public void LoadAd(AdRequest request) => Load();
+	}
+
+	public class RewardBasedVideoAd : AdBase
+	{
+		static RewardBasedVideoAd instance;
+		static float seen;
+
+		// A fresh one after the host was reset (time went back).
+		public static RewardBasedVideoAd Instance
+		{
+			get
+			{
+				if (instance == null || Time.time < seen) instance = new RewardBasedVideoAd();
+				seen = Time.time;
+				return instance;
+			}
+		}
+		public event EventHandler<EventArgs> OnAdStarted;
+		public event EventHandler<Reward> OnAdRewarded;
+
+		RewardBasedVideoAd() : base("rewarded") { }
+
+		public void LoadAd(AdRequest request, string adUnitId) => Load();
+		protected override void Started() => OnAdStarted?.Invoke(this, EventArgs.Empty);
+		protected override void Finished() => OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+	}
+}

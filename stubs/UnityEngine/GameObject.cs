@@ -1,0 +1,230 @@
+// Stand-in for the Unity engine: GameObject, Component, Behaviour, Transform and RectTransform.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class GameObject : Object
+    {
+        [NonSerialized] internal readonly List<Component> components = new List<Component>();
+        [NonSerialized] internal bool activeSelf0 = true, keep, isAsset;
+        [NonSerialized] internal string scene;
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name, params Type[] types)
+        {
+            this.name = name;
+            var tt = types.FirstOrDefault(t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
+            components.Add((Component)Activator.CreateInstance(tt, true));
+            components[0].gameObject = this;
+            Engine.Register(this);
+            foreach (var t in types) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
+        }
+
+        public Transform transform => (Transform)components[0];
+        public GameObject gameObject => this;
+        public bool activeSelf => activeSelf0;
+        public bool activeInHierarchy => !destroyed && !isAsset && activeSelf0 && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool CompareTag(string t) => tag == t;
+
+        public void SetActive(bool value)
+        {
+            if (value == activeSelf0) return;
+            var before = Engine.ActiveBehaviours(this);
+            activeSelf0 = value;
+            if (value) Engine.Activate(this); else Engine.Deactivate(before);
+        }
+
+        public static GameObject Find(string path)
+        {
+            var parts = path.Trim('/').Split('/');
+            foreach (var go in Engine.Objects())
+            {
+                if (!go.activeInHierarchy || go.name != parts[^1]) continue;
+                Transform t = go.transform; int i = parts.Length - 1;
+                while (i > 0 && t.parent != null && t.parent.name == parts[i - 1]) { t = t.parent; i--; }
+                if (i == 0 && (!path.StartsWith("/") || t.parent == null)) return go;
+            }
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Objects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type type)
+        {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var t in new[] { r.m_Type0, r.m_Type1 })
+                    if (t != null && GetComponent(t) == null) AddComponent(t);
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                if (type.IsInstanceOfType(transform)) return transform;
+                var old = transform; var nt = (Transform)Activator.CreateInstance(type, true);
+                nt.gameObject = this; components[0] = nt; nt.Adopt(old);
+                return nt;
+            }
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.gameObject = this;
+            components.Add(c);
+            Engine.Added(c);
+            return c;
+        }
+
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+        public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
+        public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var r = new List<T>();
+            void Walk(GameObject g) { if (!includeInactive && !g.activeInHierarchy) return; r.AddRange(g.GetComponents<T>()); foreach (var c in g.transform.children) Walk(c.gameObject); }
+            Walk(this);
+            return r.ToArray();
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+            return default;
+        }
+        public void SendMessage(string method, object value = null) { foreach (var c in components.OfType<MonoBehaviour>().ToList()) c.CallByName(method, value); }
+    }
+
+    public class Component : Object
+    {
+        [NonSerialized] internal GameObject gameObject0;
+        public GameObject gameObject { get => gameObject0; internal set => gameObject0 = value; }
+        internal virtual void OnAdded() { }
+        public Transform transform => gameObject?.transform;
+        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        internal override string GetName() => gameObject?.name;
+        internal override void SetName(string v) => gameObject.name = v;
+        public bool CompareTag(string t) => gameObject.tag == t;
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public Component GetComponent(Type t) => gameObject.GetComponent(t);
+        public Component GetComponent(string type) => gameObject.GetComponent(type);
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
+        public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
+    }
+
+    public class Behaviour : Component
+    {
+        [NonSerialized] internal bool live;
+        internal virtual void Enabled(bool on) { }
+        bool _enabled = true;
+        public bool enabled
+        {
+            get => _enabled;
+            set { if (_enabled == value) return; var was = Engine.IsLive(this); _enabled = value; Engine.EnabledChanged(this, was); }
+        }
+        public bool isActiveAndEnabled => _enabled && gameObject != null && gameObject.activeInHierarchy;
+    }
+
+    public class Transform : Component, IEnumerable
+    {
+        [NonSerialized] internal Transform parent0;
+        [NonSerialized] internal List<Transform> children = new List<Transform>();
+        public Vector3 localPosition, localScale = Vector3.one, localEulerAngles;
+
+        internal void Adopt(Transform o)
+        {
+            localPosition = o.localPosition; localScale = o.localScale; localEulerAngles = o.localEulerAngles;
+            children = o.children; foreach (var c in children) c.parent0 = this;
+            parent0 = o.parent0;
+            if (parent0 != null) parent0.children[parent0.children.IndexOf(o)] = this;
+        }
+
+        public Transform parent { get => parent0; set => SetParent(value, true); }
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == parent0) return;
+            Vector3 pos = position, sc = lossyScale, eu = eulerAngles;
+            var before = Engine.ActiveBehaviours(gameObject);
+            parent0?.children.Remove(this);
+            parent0 = p;
+            p?.children.Add(this);
+            if (worldPositionStays) { position = pos; eulerAngles = eu; localScale = Div(sc, p == null ? Vector3.one : p.lossyScale, localScale); }
+            Engine.Reparented(gameObject, before);
+        }
+        static Vector3 Div(Vector3 a, Vector3 b, Vector3 keep) => new Vector3(b.x != 0 ? a.x / b.x : keep.x, b.y != 0 ? a.y / b.y : keep.y, b.z != 0 ? a.z / b.z : keep.z);
+
+        public Vector3 position
+        {
+            get => parent0 == null ? localPosition : parent0.position + Vector3.Scale(parent0.lossyScale, localPosition);
+            set => localPosition = parent0 == null ? value : Div(value - parent0.position, parent0.lossyScale, localPosition);
+        }
+        public Vector3 lossyScale => parent0 == null ? localScale : Vector3.Scale(parent0.lossyScale, localScale);
+        public Vector3 eulerAngles
+        {
+            get => parent0 == null ? localEulerAngles : parent0.eulerAngles + localEulerAngles;
+            set => localEulerAngles = parent0 == null ? value : value - parent0.eulerAngles;
+        }
+        public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.eulerAngles; }
+        public Quaternion localRotation { get => Quaternion.Euler(localEulerAngles); set => localEulerAngles = value.eulerAngles; }
+        public void Translate(Vector3 v) => position += v;
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Rotate(Vector3 e) => localEulerAngles += e;
+
+        public Transform root => parent0 == null ? this : parent0.root;
+        public int childCount => children.Count;
+        public Transform GetChild(int i) => children[i];
+        public int GetSiblingIndex() => parent0 == null ? 0 : parent0.children.IndexOf(this);
+        public void SetSiblingIndex(int i) { if (parent0 == null) return; parent0.children.Remove(this); parent0.children.Insert(Math.Clamp(i, 0, parent0.children.Count), this); }
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parent0) if (t == p) return true; return false; }
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (var part in path.Split('/')) { t = t.children.FirstOrDefault(c => c.name == part); if (t == null) return null; }
+            return t;
+        }
+        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f), sizeDelta = new Vector2(100, 100);
+        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        Vector2 ParentSize => parent is RectTransform p ? p.rect.size : new Vector2(Screen.width, Screen.height);
+        public Rect rect
+        {
+            get
+            {
+                var s = parent is not RectTransform && GetComponent<Canvas>() != null ? new Vector2(Screen.width, Screen.height) : sizeDelta + Vector2.Scale(anchorMax - anchorMin, ParentSize);
+                return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y);
+            }
+        }
+        public Vector2 offsetMin
+        {
+            get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
+            set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
+        }
+        public Vector2 offsetMax
+        {
+            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
+            set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
+        }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            var s = sizeDelta; var ps = ParentSize;
+            if (axis == Axis.Horizontal) s.x = size - ps.x * (anchorMax.x - anchorMin.x); else s.y = size - ps.y * (anchorMax.y - anchorMin.y);
+            sizeDelta = s;
+        }
+        public enum Axis { Horizontal, Vertical }
+        // World-space rectangle used for UI hit tests.
+        internal Rect WorldRect()
+        {
+            var r = rect; var ls = lossyScale; var p = position;
+            return new Rect(p.x + r.x * Math.Abs(ls.x), p.y + r.y * Math.Abs(ls.y), r.width * Math.Abs(ls.x), r.height * Math.Abs(ls.y));
+        }
+    }
+}
