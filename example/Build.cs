@@ -56,10 +56,12 @@ public static class Build
         return r;
     }
 
-    public static AudioSource Source(GameObject go, AudioClip clip = null)
+    public static AudioSource Source(GameObject go, AudioClip clip = null, bool loop = false)
     {
         var a = go.AddComponent<AudioSource>();
         a.clip = clip;
+        a.loop = loop;
+        a.volume = 0;
         return a;
     }
 
@@ -105,8 +107,9 @@ public static class Build
     }
 
     // The scene's music and sound objects (an AudioSource each), as the scene controllers' ml_music / ml_sound.
-    public static List<GameObject> Music() { var go = Obj("Music"); Source(go, Clip("music", 60)).loop = true; return new List<GameObject> { go }; }
-    public static List<GameObject> Sound() { var go = Obj("Sound"); Source(go); return new List<GameObject> { go }; }
+    // Sources start silent; the scene's controller (or C_Sound) sets their volume from the kept settings.
+    public static List<GameObject> Music() { return new List<GameObject> { Source(Obj("MusicSource"), Clip("music", 60), true).gameObject }; }
+    public static List<GameObject> Sound() { return new List<GameObject> { Source(Obj("SoundSource"), Clip("sound"), true).gameObject }; }
 
     // A girl dressed by C_PatternClose: `root`/body (SpriteRenderer) holding head, body, thing and two legs;
     // blank sprites "N_1_1" (head), "N_1_2" (body), "N_1_4" (thing) and "N_2" (legs) for each suit N, a position entry per suit.

@@ -18,7 +18,7 @@ public static class Program
         Register();
         Host.Start("startup");
         string line;
-        while ((line = Console.ReadLine()) != null) Run(line);
+        while (!Host.HasQuit && (line = Console.ReadLine()) != null) Run(line);
     }
 
     public static void Register()
@@ -106,14 +106,15 @@ public static class Program
         var img = go.GetComponent<Image>();
         var sprite = sr != null ? sr.sprite : img != null ? img.sprite : null;
         if (sprite != null) s += ", sprite " + sprite.name;
-        if (sr != null) s += ", colour " + sr.color;
+        if (sr != null) s += (sr.enabled ? "" : ", hidden") + ", colour " + sr.color;
         if (img != null) s += ", colour " + img.color;
         var text = go.GetComponent<Text>();
         if (text != null) s += ", text " + text.text + ", colour " + text.color;
         var mesh = go.GetComponent<TextMesh>();
         if (mesh != null) s += ", text " + mesh.text + ", colour " + mesh.color;
+        foreach (var a in go.GetComponents<AudioSource>()) s += ", audio " + (a.clip != null ? a.clip.name : "none") + " volume " + a.volume;
         Host.Print(s);
         var anim = go.GetComponentInChildren<Animator>(true);
-        if (anim != null) Host.Print(go.name + ": animator " + anim.State + " " + string.Join(" ", anim.Parameters.Select(kv => kv.Key + "=" + kv.Value)));
+        if (anim != null) Host.Print(go.name + ": animator " + (anim.enabled ? "" : "(disabled) ") + anim.State + " " + string.Join(" ", anim.Parameters.Select(kv => kv.Key + "=" + kv.Value)));
     }
 }

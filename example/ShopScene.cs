@@ -14,7 +14,7 @@ public static class ShopScene
     {
         var s = Add<C_Scene3Controll>("Shop");
         s.mv_gametime = 120; s.mv_frequency_need_items = 0.3f; s.speed = 3;
-        s.mv_count_floor = 10; s.mv_count_tule = 8; s.mv_count_bottom = 8; s.mv_count_top = 1; s.mv_count_items = 130; s.mv_count_giryas = 10;
+        s.mv_count_floor = 10; s.mv_count_tule = 8; s.mv_count_bottom = 11; s.mv_count_top = 1; s.mv_count_items = 140; s.mv_count_giryas = 10;
 
         var lists = new[] { s.ml_Top1Items, s.ml_Top2Items, s.ml_Top3Items, s.ml_Top4Items, s.ml_Top5Items };
         for (int n = 1; n <= Suits; n++)
@@ -97,7 +97,7 @@ public static class ShopScene
         s.mv_CheckOut = checkout.AddComponent<C_CheckOut>();
         s.mv_CheckOut.enabled = false;
         var desk = Obj("Desk", checkout.transform).transform;
-        s.mv_CheckOut.text = Obj("Total", desk, 0, 1.5f).AddComponent<TextMesh>();
+        s.mv_CheckOut.text = Obj("Sum", desk, 0, 1.5f).AddComponent<TextMesh>();
         s.mv_CheckOut.text.gameObject.AddComponent<MeshRenderer>();
         Obj("Belt", desk); Obj("Bag", desk, 3, 0); SprObj("Till", desk, "till", 0, 1.67f);
         Obj("Scanner", checkout.transform, -1, 0);

@@ -91,6 +91,7 @@ public class CoreTests
 		Start();
 		Assert.Equal(1f, Resources.Load<AudioClip>("CheckoutBeep").length);
 		Assert.NotNull(AdsInterop.manager);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

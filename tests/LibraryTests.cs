@@ -81,6 +81,7 @@ public class LibraryTests
 		string kind = type == AdType.Rewarded ? "rewarded" : "interstitial";
 		Assert.Equal(type == AdType.Rewarded ? new[] { "shown", "completed", "closed" } : new[] { "shown", "closed" }, log);
 		Assert.Contains("ad: " + kind + " shown\nad: " + kind + " closed", output.ToString().Replace("\r", ""));
+		Assert.Empty(Host.Errors);
 		Host.Out = Console.Out;
 	}
 

@@ -1,4 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): the global controls, the Transform shortcuts and the tween settings.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,34 +8,30 @@ namespace DG.Tweening
 	public static class DOTween
 	{
 		static readonly List<Tween> active = new List<Tween>();
-		static float last_time;
+
+		static DOTween()
+		{
+			Host.OnFrame += Update;
+			Host.OnReset += active.Clear;
+		}
 
 		public static Sequence Sequence() => new Sequence();
 		public static void PauseAll() { foreach (Tween t in active) t.paused = true; }
 		public static void PlayAll() { foreach (Tween t in active) t.paused = false; }
 
-		internal static void Add(Tween t)
-		{
-			Sync();
-			active.Add(t);
-			Host.OnFrame -= Update;
-			Host.OnFrame += Update;
-		}
+		internal static void Add(Tween t) => active.Add(t);
 
 		internal static void Remove(Tween t) => active.Remove(t);
 
-		// Time running backwards means the host was reset: the old tweens go with the old objects.
-		static void Sync()
-		{
-			if (Time.time < last_time) active.Clear();
-			last_time = Time.time;
-		}
-
 		static void Update()
 		{
-			Sync();
 			foreach (Tween t in active.ToArray())
-				if (!t.paused && t.Step(Time.deltaTime) != -1f) active.Remove(t);
+			{
+				if (t.paused) continue;
+				try { if (t.Step(Time.deltaTime) == -1f) continue; }
+				catch (Exception e) { Host.Errors.Add(e); } // a failing callback kills its tween, as DOTween's safe mode does
+				active.Remove(t);
+			}
 		}
 	}
 

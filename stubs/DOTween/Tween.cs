@@ -24,9 +24,9 @@ namespace DG.Tweening
 		{
 			if (!Alive()) return Killed;
 			elapsed += dt;
-			if (elapsed < delay) return -1f;
+			if (elapsed < delay - 1e-4f) return -1f;
 			if (!started) { started = true; Begin(); onPlay?.Invoke(); }
-			float left = Run(elapsed - delay);
+			float left = Run(Math.Max(0f, elapsed - delay));
 			if (left < 0f) return left;
 			onComplete?.Invoke();
 			return left;
@@ -56,11 +56,11 @@ namespace DG.Tweening
 
 		internal override float Run(float time)
 		{
-			float t = duration > 0f ? Math.Min(1f, time / duration) : 1f;
+			float t = time >= duration - 1e-4f ? 1f : time / duration;
 			float k = vibrato > 0 ? (float)Math.Sin(t * vibrato * Math.PI) * (1f - t) : ease == Ease.Linear ? t : 1f - (1f - t) * (1f - t);
 			Vector3 now = get();
 			set(new Vector3(Pick(now.x, from.x, end.x, k, mask.x, t), Pick(now.y, from.y, end.y, k, mask.y, t), Pick(now.z, from.z, end.z, k, mask.z, t)));
-			return t < 1f ? -1f : time - duration;
+			return t < 1f ? -1f : Math.Max(0f, time - duration);
 		}
 
 		float Pick(float now, float a, float b, float k, float use, float t)

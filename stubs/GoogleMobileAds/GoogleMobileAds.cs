@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api): a plain ad service. LoadAd reports
-// OnAdLoaded on the coming frame; a full-screen ad shown stays MobileAds.ShowSeconds of game time, then a rewarded
+// OnAdLoaded on the coming frame; a full-screen ad shown stays 2 s of game time, then a rewarded
 // video rewards, and the ad closes (MobileAds.CloseAd() closes it at once, unrewarded). Shows and hides print "ad: ...".
 using System;
 using System.Collections.Generic;
@@ -42,26 +42,23 @@ namespace GoogleMobileAds.Api
 
 	public static class MobileAds
 	{
-		public static float ShowSeconds = 2f;
+		internal const float ShowSeconds = 2f;
 		internal static AdBase showing;
-		internal static float shown_at;
 
 		public static void SetiOSAppPauseOnBackground(bool pause) { }
 
 		// The user closes the full-screen ad on screen now; a rewarded video closed so gives no reward.
 		public static void CloseAd() => showing?.Close(false);
 
-		internal static void Later(float seconds, Action action)
+		static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
+
+		static MobileAds()
 		{
-			float from = Time.time;
-			Action tick = null;
-			tick = () =>
-			{
-				if (Time.time < from) Host.OnFrame -= tick; // the host was reset
-				else if (Time.time >= from + seconds) { Host.OnFrame -= tick; action(); }
-			};
-			Host.OnFrame += tick;
+			Host.OnFrame += () => { foreach (var t in timers.ToArray()) if (Time.time >= t.due - 1e-4f && timers.Remove(t)) t.action(); };
+			Host.OnReset += () => { timers.Clear(); showing = null; RewardBasedVideoAd.instance = null; };
 		}
+
+		internal static void Later(float seconds, Action action) => timers.Add((Time.time + seconds, action));
 	}
 
 	public abstract class AdBase
@@ -88,9 +85,8 @@ namespace GoogleMobileAds.Api
 
 		public virtual void Show()
 		{
-			if (!loaded || MobileAds.showing != null && Time.time >= MobileAds.shown_at) return;
+			if (!loaded || MobileAds.showing != null) return;
 			MobileAds.showing = this;
-			MobileAds.shown_at = Time.time;
 			Host.Print("ad: " + kind + " shown");
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			Started();
@@ -152,19 +148,8 @@ namespace GoogleMobileAds.Api
 
 	public class RewardBasedVideoAd : AdBase
 	{
-		static RewardBasedVideoAd instance;
-		static float seen;
-
-		// A fresh one after the host was reset (time went back).
-		public static RewardBasedVideoAd Instance
-		{
-			get
-			{
-				if (instance == null || Time.time < seen) instance = new RewardBasedVideoAd();
-				seen = Time.time;
-				return instance;
-			}
-		}
+		internal static RewardBasedVideoAd instance; // a fresh one after Host.Reset
+		public static RewardBasedVideoAd Instance => instance ??= new RewardBasedVideoAd();
 		public event EventHandler<EventArgs> OnAdStarted;
 		public event EventHandler<Reward> OnAdRewarded;
 

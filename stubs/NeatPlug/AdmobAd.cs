@@ -17,18 +17,11 @@ public class AdmobAd
 	public enum TagForChildrenDirectedTreatment { No, Yes }
 
 	const float ShowSeconds = 2f;
-	static AdmobAd instance;
-	static float seen;
+	static AdmobAd instance = new AdmobAd(); // a fresh one after Host.Reset
 	bool initialised, banner_loaded, banner_visible, banner_shown, interstitial_loaded, interstitial_showing;
 	string banner_place;
 
-	// A fresh plugin after the host was reset (time went back).
-	public static AdmobAd Instance()
-	{
-		if (instance == null || Time.time < seen) instance = new AdmobAd();
-		seen = Time.time;
-		return instance;
-	}
+	public static AdmobAd Instance() => instance;
 
 	public void Init(string bannerAdUnitId, string interstitialAdUnitId) { initialised = true; }
 
@@ -103,15 +96,13 @@ public class AdmobAd
 		});
 	}
 
-	static void Later(float seconds, Action action)
+	static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
+
+	static AdmobAd()
 	{
-		float from = Time.time;
-		Action tick = null;
-		tick = () =>
-		{
-			if (Time.time < from) Host.OnFrame -= tick; // the host was reset
-			else if (Time.time >= from + seconds) { Host.OnFrame -= tick; action(); }
-		};
-		Host.OnFrame += tick;
+		Host.OnFrame += () => { foreach (var t in timers.ToArray()) if (Time.time >= t.due - 1e-4f && timers.Remove(t)) t.action(); };
+		Host.OnReset += () => { timers.Clear(); instance = new AdmobAd(); AdmobAdAgent.Reset(); };
 	}
+
+	static void Later(float seconds, Action action) => timers.Add((Time.time + seconds, action));
 }

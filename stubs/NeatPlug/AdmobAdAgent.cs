@@ -26,10 +26,16 @@ public class AdmobAdAgent : MonoBehaviour
 	public static event OnDismissScreenInterstitial_Delegate OnDismissScreenInterstitial;
 	public static event OnAdShown_Delegate OnAdShown;
 	public static event OnAdHidden_Delegate OnAdHidden;
-#pragma warning disable CS0067 // nobody taps an ad here
+#pragma warning disable CS0067, CS0414 // nobody taps an ad here
 	public static event OnLeaveApplicationInterstitial_Delegate OnLeaveApplicationInterstitial;
 	public static event OnLeaveApplication_Delegate OnLeaveApplication;
-#pragma warning restore CS0067
+#pragma warning restore CS0067, CS0414
+
+	internal static void Reset()
+	{
+		OnReceiveAd = null; OnFailedToReceiveAd = null; OnReceiveAdInterstitial = null; OnFailedToReceiveAdInterstitial = null; OnAdShown = null;
+		OnPresentScreenInterstitial = null; OnDismissScreenInterstitial = null; OnAdHidden = null; OnLeaveApplicationInterstitial = null; OnLeaveApplication = null;
+	}
 
 	// What the native side would send to the agent; error null means success.
 	internal static void BannerLoaded(string error) { if (error == null) OnReceiveAd?.Invoke(); else OnFailedToReceiveAd?.Invoke(error); }

@@ -10,6 +10,8 @@ namespace Notifications
 	{
 		static readonly List<string> saved = new List<string>();
 
+		static NotificationDevice() { Host.OnReset += saved.Clear; }
+
 		public static void Schedule(string title, string message, int delaySeconds, string intent, int style, string background)
 		{
 			saved.Add(title + ": " + message + " (in " + delaySeconds + " s, opens " + intent + ")");

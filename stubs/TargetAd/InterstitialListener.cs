@@ -2,6 +2,7 @@
 // Request answers OnLoaded(-1) on the coming frame; a shown ad closes by itself after 2 s of game time, a rewarded
 // one completing first; InterstitialListener.CloseAd() closes the ad on screen at once, uncompleted. Prints "ad: ...".
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace OBTAVEL.ADS.TargetAd.Unity
@@ -27,7 +28,6 @@ namespace OBTAVEL.ADS.TargetAd.Unity
 	{
 		const float ShowSeconds = 2f;
 		static InterstitialListener showing;
-		static float shown_at;
 		readonly string kind;
 		readonly Action<int> loaded_cb;
 		readonly Action shown_cb, closed_cb, completed_cb;
@@ -50,9 +50,8 @@ namespace OBTAVEL.ADS.TargetAd.Unity
 
 		public void Show()
 		{
-			if (!loaded || showing != null && Time.time >= shown_at) return;
+			if (!loaded || showing != null) return;
 			showing = this;
-			shown_at = Time.time;
 			Host.Print("ad: " + kind + " shown");
 			shown_cb();
 			Later(ShowSeconds, () => Close(true));
@@ -71,16 +70,14 @@ namespace OBTAVEL.ADS.TargetAd.Unity
 			closed_cb();
 		}
 
-		static void Later(float seconds, Action action)
+		static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
+
+		static InterstitialListener()
 		{
-			float from = Time.time;
-			Action tick = null;
-			tick = () =>
-			{
-				if (Time.time < from) Host.OnFrame -= tick; // the host was reset
-				else if (Time.time >= from + seconds) { Host.OnFrame -= tick; action(); }
-			};
-			Host.OnFrame += tick;
+			Host.OnFrame += () => { foreach (var t in timers.ToArray()) if (Time.time >= t.due - 1e-4f && timers.Remove(t)) t.action(); };
+			Host.OnReset += () => { timers.Clear(); showing = null; };
 		}
+
+		static void Later(float seconds, Action action) => timers.Add((Time.time + seconds, action));
 	}
 }

@@ -49,8 +49,8 @@ namespace UnityEngine
             while (Engine.time < end - 1e-4) Frame();
         }
 
-        public static void MouseDown(Vector3 screenPos) { Input.mousePosition = screenPos; Input.pendingDown = Input.held = true; }
-        public static void MouseUp() { Input.pendingUp = true; Input.held = false; }
+        public static void MouseDown(Vector3 screenPos) { Input.mousePosition = screenPos; Input.pendingDown = true; }
+        public static void MouseUp() => Input.pendingUp = true;
         public static void KeyDown(KeyCode key) => Input.pendingKeys.Add(key);
 
         // Tap: mouse down, a frame, mouse up, a frame. UI click handlers under the point get OnPointerClick.
@@ -61,11 +61,11 @@ namespace UnityEngine
             Engine.forcedTarget = target;
             try { Click(target.transform.position); } finally { Engine.forcedTarget = null; }
         }
-        // Types into the focused InputField (else the first active one), then ends the edit.
+        // Types into the focused InputField (else the first active one that is not read-only), then ends the edit.
         public static bool Type(string text)
         {
             var sel = EventSystem.current.currentSelectedGameObject;
-            var f = (sel != null ? sel.GetComponent<UI.InputField>() : null) ?? Object.FindObjectsOfType<UI.InputField>().FirstOrDefault(i => i.isActiveAndEnabled && i.interactable);
+            var f = (sel != null ? sel.GetComponent<UI.InputField>() : null) ?? Object.FindObjectsOfType<UI.InputField>().FirstOrDefault(i => i.isActiveAndEnabled && i.interactable && !i.readOnly);
             if (f == null) return false;
             f.text = text;
             f.onEndEdit.Invoke(f.text);
@@ -85,14 +85,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float time => (float)Engine.time;
-        public static float deltaTime => Engine.frameCount == 0 ? 0 : Host.FrameTime * timeScale;
-        public static float unscaledTime => (float)Engine.unscaled;
-        public static float unscaledDeltaTime => Engine.frameCount == 0 ? 0 : Host.FrameTime;
-        public static float realtimeSinceStartup => (float)Engine.unscaled;
-        public static float timeSinceLevelLoad => (float)(Engine.time - Engine.levelTime);
-        public static float fixedDeltaTime = 0.02f;
-        public static float timeScale = 1f;
-        public static int frameCount => Engine.frameCount;
+        public static float deltaTime => Engine.frameCount == 0 ? 0 : Host.FrameTime;
     }
 
     internal static class Engine
@@ -103,19 +96,19 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour mb, string name, double due, float rate, int frame)> timers = new List<(MonoBehaviour, string, double, float, int)>();
         internal static readonly List<(Object obj, double due)> doomed = new List<(Object, double)>();
         internal static readonly List<string> scenes = new List<string>();
-        internal static readonly List<(string name, SceneManagement.LoadSceneMode mode, AsyncOperation op)> loads = new List<(string, SceneManagement.LoadSceneMode, AsyncOperation)>();
+        internal static readonly List<(string name, SceneManagement.LoadSceneMode mode)> loads = new List<(string, SceneManagement.LoadSceneMode)>();
         internal static string activeScene = "", buildScene;
-        internal static double time, unscaled, levelTime;
+        internal static double time;
         internal static int frameCount;
-        internal static bool building, initDone, inFrame;
+        internal static bool building, initDone;
         internal static GameObject forcedTarget, pressTarget;
         internal static List<MethodInfo> inits;
 
         internal static void ResetState()
         {
             all.Clear(); builders.Clear(); routines.Clear(); timers.Clear(); doomed.Clear(); scenes.Clear(); loads.Clear();
-            activeScene = ""; buildScene = null; time = unscaled = levelTime = 0; frameCount = 0; Time.timeScale = 1;
-            building = initDone = inFrame = false; forcedTarget = pressTarget = null; EventSystem.fallback = null; EventSystem.selected = null; Camera.fallback = null; GUI.press = null;
+            activeScene = ""; buildScene = null; time = 0; frameCount = 0;
+            building = initDone = false; forcedTarget = pressTarget = null; EventSystem.fallback = null; EventSystem.selected = null; Camera.fallback = null; GUI.press = null;
         }
 
         internal static void Safe(Action a)
@@ -154,7 +147,7 @@ namespace UnityEngine
         {
             var r = new List<GameObject>();
             void Walk(GameObject g) { r.Add(g); foreach (var c in g.transform.children.ToList()) Walk(c.gameObject); }
-            foreach (var g in all.ToList()) if (!g.destroyed && !g.isAsset && g.transform.parent == null) Walk(g);
+            foreach (var g in all.ToList()) if (!g.destroyed && g.transform.parent == null) Walk(g);
             return r;
         }
         static List<MonoBehaviour> Behaviours() => Objects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
@@ -258,9 +251,8 @@ namespace UnityEngine
 
         internal static void Frame(Action onFrame)
         {
-            inFrame = true;
             frameCount++;
-            time += Host.FrameTime * Time.timeScale; unscaled += Host.FrameTime;
+            time += Host.FrameTime;
             Input.BeginFrame();
             foreach (var mb in Behaviours()) if (mb.live && !mb.started) { mb.started = true; Send(mb, "Start"); }
             Pointer();
@@ -278,8 +270,6 @@ namespace UnityEngine
             foreach (var c in routines.ToList()) if (!c.done && c.wait is WaitForEndOfFrame) c.Step();
             routines.RemoveAll(c => c.done);
             EndOfFrame();
-            Input.EndFrame();
-            inFrame = false;
         }
 
         internal static void EndOfFrame()
@@ -294,7 +284,6 @@ namespace UnityEngine
             {
                 var l = loads[0]; loads.RemoveAt(0);
                 LoadNow(l.name, l.mode);
-                if (l.op != null) l.op.isDone = true;
             }
         }
 
@@ -302,8 +291,8 @@ namespace UnityEngine
         {
             if (mode == SceneManagement.LoadSceneMode.Single)
             {
-                foreach (var go in all.ToList()) if (!go.destroyed && !go.keep && !go.isAsset && go.transform.parent == null) DestroyNow(go);
-                scenes.Clear(); activeScene = name; levelTime = time;
+                foreach (var go in all.ToList()) if (!go.destroyed && !go.keep && go.transform.parent == null) DestroyNow(go);
+                scenes.Clear(); activeScene = name;
             }
             scenes.Add(name);
             building = true; buildScene = name;
@@ -311,12 +300,11 @@ namespace UnityEngine
             finally { building = false; buildScene = null; }
             Host.Print("scene: " + name);
             foreach (var go in Objects()) Activate(go);
-            SceneManagement.SceneManager.Loaded(name, mode);
         }
 
         internal static void UnloadNow(string name)
         {
-            foreach (var go in all.ToList()) if (!go.destroyed && !go.keep && !go.isAsset && go.scene == name && go.transform.parent == null) DestroyNow(go);
+            foreach (var go in all.ToList()) if (!go.destroyed && !go.keep && go.scene == name && go.transform.parent == null) DestroyNow(go);
             scenes.Remove(name);
             if (activeScene == name) activeScene = scenes.FirstOrDefault() ?? "";
         }
@@ -330,7 +318,7 @@ namespace UnityEngine
                 var t = Handler(forcedTarget ?? EventSystem.UiHit(Input.mousePosition));
                 if (t != null && t == pressTarget)
                 {
-                    var data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = t };
+                    var data = new PointerEventData(EventSystem.current);
                     foreach (var h in t.GetComponents<IPointerClickHandler>())
                         if (h is not Behaviour b || b.isActiveAndEnabled) Safe(() => h.OnPointerClick(data));
                 }

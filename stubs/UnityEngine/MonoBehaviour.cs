@@ -9,7 +9,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool awoken, started;
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
         public Coroutine StartCoroutine(string methodName, object value = null)
@@ -36,15 +35,7 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.timers.Add((this, methodName, Engine.time + time, repeatRate, Engine.frameCount));
         public void CancelInvoke() => Engine.timers.RemoveAll(t => t.mb == this);
         public void CancelInvoke(string methodName) => Engine.timers.RemoveAll(t => t.mb == this && t.name == methodName);
-        public bool IsInvoking() => Engine.timers.Any(t => t.mb == this);
-        public bool IsInvoking(string methodName) => Engine.timers.Any(t => t.mb == this && t.name == methodName);
 
-        internal void CallByName(string name, object value)
-        {
-            var m = Engine.Method(GetType(), name);
-            if (m != null) Engine.Safe(() => m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
-        }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -66,7 +57,6 @@ namespace UnityEngine
                 case WaitForEndOfFrame: return endOfFrame;
                 case WaitForSeconds: return Engine.time >= until - 1e-4;
                 case Coroutine c: return c.done;
-                case AsyncOperation op: return op.isDone;
                 default: return true;
             }
         }
@@ -78,8 +68,9 @@ namespace UnityEngine
             while (!done)
             {
                 var top = stack.Peek();
-                bool more = false;
-                Engine.Safe(() => more = top.MoveNext());
+                bool more = false, ok = false;
+                Engine.Safe(() => { more = top.MoveNext(); ok = true; });
+                if (!ok) done = true;
                 if (done) return;
                 if (!more)
                 {
@@ -95,41 +86,11 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds : YieldInstruction
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
+    public class WaitForSecondsRealtime : WaitForSeconds { public WaitForSecondsRealtime(float time) : base(time) { } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double end;
-        public WaitForSecondsRealtime(float time) { end = Engine.unscaled + time; }
-        public override bool keepWaiting => Engine.unscaled < end - 1e-4;
-    }
-    public class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> f;
-        public WaitUntil(Func<bool> predicate) { f = predicate; }
-        public override bool keepWaiting => !f();
-    }
-    public class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> f;
-        public WaitWhile(Func<bool> predicate) { f = predicate; }
-        public override bool keepWaiting => f();
-    }
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; } = true;
-        public float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation = true;
-    }
 }

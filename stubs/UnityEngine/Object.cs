@@ -22,10 +22,8 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => Alive(o);
         public override bool Equals(object o) => o is Object u ? ReferenceEquals(this, u) : o == null && !Alive(this);
         public override int GetHashCode() => base.GetHashCode();
-        public int GetInstanceID() => base.GetHashCode();
 
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -47,27 +45,10 @@ namespace UnityEngine
             return r.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        // A GameObject (or a component's) hierarchy is copied at the original's world place, as a root.
+        public static T Instantiate<T>(T original) where T : Object
         {
-            T r = Instantiate(original);
-            GameObject go = r as GameObject ?? (r as Component).gameObject;
-            go.transform.position = position;
-            return r;
-        }
-        public static Object Instantiate(Object original) => Instantiate(original, null, false);
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
-        {
-            if (original is not GameObject && original is not Component)
-            {
-                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                new Copier().Fields(original, copy);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
-            GameObject src = original as GameObject ?? ((Component)original).gameObject;
+            GameObject src = original as GameObject ?? ((Component)(Object)original).gameObject;
             var cp = new Copier();
             bool was = Engine.building;
             Engine.building = true;
@@ -77,11 +58,12 @@ namespace UnityEngine
                 root = cp.Structure(src);
                 foreach (var kv in cp.map.ToList()) if (kv.Key is Component) cp.Fields(kv.Key, kv.Value);
                 root.name = src.name + "(Clone)";
-                if (parent != null) root.transform.SetParent(parent, worldPositionStays);
+                var st = src.transform;
+                (root.transform.localPosition, root.transform.localScale, root.transform.localEulerAngles) = (st.position, st.lossyScale, st.eulerAngles);
             }
             finally { Engine.building = was; }
             Engine.Activate(root);
-            return original is GameObject ? root : (Object)cp.map[original];
+            return (T)(original is GameObject ? root : cp.map[original]);
         }
 
         // Copies a hierarchy; references to objects inside it are pointed at their copies.
@@ -91,7 +73,7 @@ namespace UnityEngine
             internal GameObject Structure(GameObject src)
             {
                 var go = new GameObject(src.name, src.transform.GetType());
-                go.tag = src.tag; go.layer = src.layer; go.activeSelf0 = src.activeSelf; go.isAsset = false;
+                go.tag = src.tag; go.layer = src.layer; go.activeSelf0 = src.activeSelf;
                 map[src] = go; map[src.transform] = go.transform;
                 foreach (var c in src.components)
                     if (c is not Transform)

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
+        public bool enabled = true;
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         internal static Vector3 SpriteSize(GameObject g, out Vector3 center)
         {
@@ -31,7 +31,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
     public class BoxCollider2D : Collider2D
@@ -40,36 +39,26 @@ namespace UnityEngine
         internal override void OnAdded() { size = Collider.SpriteSize(gameObject, out var c); offset = c; }
         public override Bounds bounds => Collider.Box(transform, offset, size);
     }
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        public override Bounds bounds => Collider.Box(transform, offset, Vector2.one * radius * 2);
-    }
 
     public struct RaycastHit
     {
-        public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Transform transform => collider?.transform;
+        public Collider collider;
     }
     public struct RaycastHit2D
     {
-        public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public Transform transform => collider?.transform;
-        public static implicit operator bool(RaycastHit2D h) => h.collider != null;
+        public Collider2D collider;
     }
 
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = -1)
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
             var p = ray.origin;
             var c = Engine.Objects().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<Collider>()).Where(x => x.enabled && x.bounds.Contains(p))
                 .Select((x, i) => (x, i)).OrderByDescending(t => Physics2D.Order(t.x.gameObject)).ThenBy(t => t.x.transform.position.z).ThenByDescending(t => t.i)
                 .Select(t => t.x).FirstOrDefault();
-            hit = new RaycastHit { collider = c, point = p };
+            hit = new RaycastHit { collider = c };
             return c != null;
         }
     }
@@ -77,14 +66,13 @@ namespace UnityEngine
     public static class Physics2D
     {
         internal static int Order(GameObject g) => g.GetComponent<Renderer>()?.sortingOrder ?? 0;
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1)
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
             var c = Engine.Objects().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<Collider2D>()).Where(x => x.enabled && !x.destroyed && x.bounds.Contains(origin))
                 .Select((x, i) => (x, i)).OrderByDescending(t => Order(t.x.gameObject)).ThenByDescending(t => t.i)
                 .Select(t => t.x).FirstOrDefault();
-            return new RaycastHit2D { collider = c, point = origin };
+            return new RaycastHit2D { collider = c };
         }
-        public static Collider2D OverlapPoint(Vector2 point) => Raycast(point, Vector2.zero).collider;
     }
 }

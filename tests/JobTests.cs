@@ -1,0 +1,170 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 1-7, 12, 13 and the hidden panel's entry, from the start, through the example's scenes and commands.
+public class JobTests
+{
+    StringWriter output;
+
+    // A fresh start (first entry unless `returning`), then the commands; returns what was printed.
+    string Play(bool returning, params string[] commands)
+    {
+        Host.Reset();
+        Host.Out = output = new StringWriter();
+        C_DataDownload.first_enter_scene = returning;
+        C_Scene3Controll._win = false;
+        Program.Register();
+        Host.Start("startup");
+        return Run(commands);
+    }
+    string Play(params string[] commands) => Play(false, commands);
+
+    string Run(params string[] commands)
+    {
+        foreach (var c in commands) Program.Run(c);
+        return output.ToString();
+    }
+
+    static GameObject Find(string path) => GameObject.Find(path);
+
+    [Fact]
+    public void Job1_StartupOpensTheMenuAfterHalfASecond_RestartRetries_ExitQuits()
+    {
+        Assert.DoesNotContain("main_menu", Play("wait 0.45"));
+        Assert.EndsWith("scene: startup\nscene: main_menu\n", Run("wait 0.1").Replace("\r", "").Split("text:")[0]);
+
+        Assert.DoesNotContain("main_menu", Play(true, "wait 1", "press Restart", "wait 0.4"));
+        Assert.InRange(Find("Canvas/ErrorPanel").transform.localPosition.y, 100, 449);
+        Assert.Contains("scene: main_menu", Run("wait 0.2"));
+
+        Assert.EndsWith("quit\n", Play(true, "press Exit").Replace("\r", ""));
+    }
+
+    [Fact]
+    public void Job2_MenuIntroDressesSuit21AndAsksQuitInTheSystemLanguage()
+    {
+        Assert.Contains("text: Text: Quit?", Play("wait 3"));
+        Assert.Equal("21_1_1", Find("Peppa/body/head").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("21_2", Find("Peppa/body/leg0").GetComponent<SpriteRenderer>().sprite.name);
+        foreach (var who in new[] { "Peppa", "George", "Mother", "Father" })
+            Assert.True(Find(who + "/anim").GetComponent<Animator>().GetBool("idle"));
+        Assert.False(Find("Peppa/anim").GetComponent<Animator>().GetBool("joy"));
+
+        Host.Reset();
+        Application.systemLanguage = SystemLanguage.Russian;
+        Program.Register();
+        C_DataDownload.first_enter_scene = false;
+        Host.Start("startup");
+        Assert.Contains("text: Text: Выйти?", Run("wait 1"));
+    }
+
+    [Theory]
+    [InlineData("Play easy", C_Enums.Level.Easy)]
+    [InlineData("Play hard", C_Enums.Level.Hard)]
+    public void Job3_PlayOpensTheLivingRoomWithTheLevel(string button, C_Enums.Level level)
+    {
+        Assert.EndsWith("scene: LivingRoom\n", Play("wait 1", "press " + button).Replace("\r", ""));
+        Assert.Equal(level, C_Scene3Controll.level);
+    }
+
+    [Fact]
+    public void Job4_RateAndMoreGamesOpenTheMarket_AddClicks()
+    {
+        var lines = Play("wait 1", "press Rate", "press More games", "press Add").Replace("\r", "").Split('\n');
+        Assert.Equal("url: market://details?id=com.example.carnivalapp", lines[4]);
+        Assert.Equal("url: market://search?q=pub:Example+Publisher", lines[6]);
+        Assert.StartsWith("sound: click", lines[7]);
+    }
+
+    [Fact]
+    public void Job5_ExitOpensTheDialog_NoClosesIt_YesQuits()
+    {
+        Play("wait 1", "press Exit", "wait 0.6");
+        Assert.Equal(0, Find("Canvas/Menu/ExitDialog").transform.localPosition.y);
+        Assert.Null(Find("Canvas/Menu/Buttons"));
+        Run("press No", "wait 0.6");
+        Assert.Equal(630, Find("Canvas/Menu/ExitDialog").transform.localPosition.y);
+        Assert.NotNull(Find("Canvas/Menu/Buttons"));
+        Assert.EndsWith("quit\n", Run("press Exit", "wait 0.6", "press Yes").Replace("\r", ""));
+    }
+
+    [Fact]
+    public void Job6_LivingRoomNarratesAtHomeThenTheCarLeaves_EscapeToMenu_TapSkipsAfterThreeWins()
+    {
+        var text = Play("wait 1", "press Play easy", "wait 0.1");
+        Assert.Equal("bg_home", Find("bg").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Contains("sound: dp - Hippo Dad went with Pepa and Jee to buy carnival costumes", text);
+        Assert.DoesNotContain("ride_to_shop", Run("wait 4"));
+        Assert.Contains("scene: ride_to_shop", Run("wait 0.5"));
+
+        Assert.EndsWith("scene: main_menu\n", Play("wait 1", "press Play easy", "key Escape").Replace("\r", "").Split("text:")[0]);
+
+        Assert.DoesNotContain("ride_to_shop", Play("wait 1", "press Play easy", "click 0 0"));
+        PlayerPrefs.SetInt("Win", 3);
+        Assert.EndsWith("scene: ride_to_shop\n", Run("click 0 0").Replace("\r", "").Split("sound: car")[0]);
+    }
+
+    [Fact]
+    public void Job7_RideShowsTheNextShopThenTheShop_OrTheLivingRoomAfterAWin()
+    {
+        Play("wait 1", "press Play easy", "wait 5");
+        int shop = C_Scene2Controll._numShop;
+        Assert.Equal("bg_shop" + (shop + 1), Find("bg").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.DoesNotContain("shop_inside", Run("wait 5.5"));
+        Assert.Contains("scene: shop_inside", Run("wait 0.6"));
+
+        Play("wait 1");
+        C_Scene3Controll._win = true;
+        UnityEngine.SceneManagement.SceneManager.LoadScene("ride_from_shop");
+        Assert.Contains("scene: ride_from_shop", Run("wait 1"));
+        Assert.Equal("bg_home", Find("bg").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Contains("scene: LivingRoom2", Run("wait 6"));
+    }
+
+    [Fact]
+    public void Job12_FinalCutSceneAtHomeThenTheFinalScene()
+    {
+        Play("wait 1");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("LivingRoom2");
+        var text = Run("wait 6").Replace("\r", "");
+        Assert.Equal(7.22f, Find("Peppa").transform.position.x, 2);
+        Assert.True(Find("Father/anim").GetComponent<Animator>().GetBool("stay"));
+        Assert.DoesNotContain("Final", text);
+        text = Run("wait 7").Replace("\r", "");
+        Assert.Contains("sound: dp - Hippo Pepa and her Dad bought carnival costumes\nsound: pp - Mom, look what we have bought\nsound: mp - Excellent\nscene: Final", text);
+    }
+
+    [Fact]
+    public void Job13_SoundTogglesAreKeptAcrossScenes()
+    {
+        Play("wait 1", "press Settings", "press Music", "press Sound");
+        Assert.Equal("music_off", Find("Canvas/SoundPanel/Music").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal(0, Find("MusicSource").GetComponent<AudioSource>().volume);
+        Run("press Play easy", "wait 0.1");
+        Assert.Equal(0, Find("MusicSource").GetComponent<AudioSource>().volume);
+        Assert.Equal(0, Find("SoundSource").GetComponent<AudioSource>().volume);
+        Run("key Escape", "press Settings");
+        Assert.Equal("sound_off", Find("Canvas/SoundPanel/Sound").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Run("press Music", "press Play easy", "wait 0.1");
+        Assert.Equal(0.5f, Find("MusicSource").GetComponent<AudioSource>().volume);
+        Assert.Equal(0, Find("SoundSource").GetComponent<AudioSource>().volume);
+    }
+
+    [Fact]
+    public void Job16_SevenTapsOpenThePasswordWindow_1606OpensThePanel_CancelGoesToTheFirstScene()
+    {
+        Play("wait 1");
+        for (int i = 0; i < 8; i++) Run("click Canvas/Logo");
+        Assert.NotNull(Object.FindObjectsOfType<UnityEngine.UI.InputField>().SingleOrDefault());
+        Run("type 1234");
+        Assert.Null(Find("HiddenInfo"));
+        Run("type 1606");
+        Assert.NotNull(Find("HiddenInfo"));
+
+        Play("wait 1");
+        for (int i = 0; i < 8; i++) Run("click Canvas/Logo");
+        Assert.EndsWith("scene: startup\n", Run("press Cancel").Replace("\r", ""));
+    }
+}
