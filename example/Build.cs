@@ -15,8 +15,6 @@ public static class Build
         return go;
     }
 
-    public static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
-
     public static T Add<T>(string name, Transform parent = null, float x = 0, float y = 0) where T : Component
     {
         return Obj(name, parent, x, y).AddComponent<T>();

@@ -7,11 +7,13 @@ using Xunit;
 public class JobTests
 {
     StringWriter output;
+    SystemLanguage language = SystemLanguage.English;
 
     // A fresh start (first entry unless `returning`), then the commands; returns what was printed.
     string Play(bool returning, params string[] commands)
     {
         Host.Reset();
+        Application.systemLanguage = language;
         Host.Out = output = new StringWriter();
         C_DataDownload.first_enter_scene = returning;
         C_Scene3Controll._win = false;
@@ -27,19 +29,28 @@ public class JobTests
         return output.ToString();
     }
 
+    // The printed lines with that prefix ("scene:", "url:", "sound:", "quit"), in order.
+    string[] Lines(string prefix) => output.ToString().Replace("\r", "").Split('\n').Where(l => l.StartsWith(prefix)).ToArray();
+    string LastScene => Lines("scene:").Last().Substring(7);
+
     static GameObject Find(string path) => GameObject.Find(path);
 
     [Fact]
     public void Job1_StartupOpensTheMenuAfterHalfASecond_RestartRetries_ExitQuits()
     {
-        Assert.DoesNotContain("main_menu", Play("wait 0.45"));
-        Assert.EndsWith("scene: startup\nscene: main_menu\n", Run("wait 0.1").Replace("\r", "").Split("text:")[0]);
+        Play("wait 0.45");
+        Assert.Equal("startup", LastScene);
+        Run("wait 0.1");
+        Assert.Equal(new[] { "scene: startup", "scene: main_menu" }, Lines("scene:"));
 
-        Assert.DoesNotContain("main_menu", Play(true, "wait 1", "press Restart", "wait 0.4"));
+        Play(true, "wait 1", "press Restart", "wait 0.4");
+        Assert.Equal("startup", LastScene);
         Assert.InRange(Find("Canvas/ErrorPanel").transform.localPosition.y, 100, 449);
-        Assert.Contains("scene: main_menu", Run("wait 0.2"));
+        Run("wait 0.2");
+        Assert.Equal("main_menu", LastScene);
 
-        Assert.EndsWith("quit\n", Play(true, "press Exit").Replace("\r", ""));
+        Play(true, "press Exit");
+        Assert.Equal("quit", Lines("quit").Single());
     }
 
     [Fact]
@@ -52,12 +63,8 @@ public class JobTests
             Assert.True(Find(who + "/anim").GetComponent<Animator>().GetBool("idle"));
         Assert.False(Find("Peppa/anim").GetComponent<Animator>().GetBool("joy"));
 
-        Host.Reset();
-        Application.systemLanguage = SystemLanguage.Russian;
-        Program.Register();
-        C_DataDownload.first_enter_scene = false;
-        Host.Start("startup");
-        Assert.Contains("text: Text: Выйти?", Run("wait 1"));
+        language = SystemLanguage.Russian;
+        Assert.Contains("text: Text: Выйти?", Play("wait 1"));
     }
 
     [Theory]
@@ -65,17 +72,18 @@ public class JobTests
     [InlineData("Play hard", C_Enums.Level.Hard)]
     public void Job3_PlayOpensTheLivingRoomWithTheLevel(string button, C_Enums.Level level)
     {
-        Assert.EndsWith("scene: LivingRoom\n", Play("wait 1", "press " + button).Replace("\r", ""));
+        Play("wait 1", "press " + button);
+        Assert.Equal("LivingRoom", LastScene);
         Assert.Equal(level, C_Scene3Controll.level);
     }
 
     [Fact]
     public void Job4_RateAndMoreGamesOpenTheMarket_AddClicks()
     {
-        var lines = Play("wait 1", "press Rate", "press More games", "press Add").Replace("\r", "").Split('\n');
-        Assert.Equal("url: market://details?id=com.example.carnivalapp", lines[4]);
-        Assert.Equal("url: market://search?q=pub:Example+Publisher", lines[6]);
-        Assert.StartsWith("sound: click", lines[7]);
+        Play("wait 1", "press Rate", "press More games");
+        Assert.Equal(new[] { "url: market://details?id=com.example.carnivalapp", "url: market://search?q=pub:Example+Publisher" }, Lines("url:"));
+        Run("press Add");
+        Assert.Equal(3, Lines("sound: click").Length);
     }
 
     [Fact]
@@ -87,7 +95,8 @@ public class JobTests
         Run("press No", "wait 0.6");
         Assert.Equal(630, Find("Canvas/Menu/ExitDialog").transform.localPosition.y);
         Assert.NotNull(Find("Canvas/Menu/Buttons"));
-        Assert.EndsWith("quit\n", Run("press Exit", "wait 0.6", "press Yes").Replace("\r", ""));
+        Run("press Exit", "wait 0.6", "press Yes");
+        Assert.Equal("quit", Lines("quit").Single());
     }
 
     [Fact]
@@ -99,11 +108,14 @@ public class JobTests
         Assert.DoesNotContain("ride_to_shop", Run("wait 4"));
         Assert.Contains("scene: ride_to_shop", Run("wait 0.5"));
 
-        Assert.EndsWith("scene: main_menu\n", Play("wait 1", "press Play easy", "key Escape").Replace("\r", "").Split("text:")[0]);
+        Play("wait 1", "press Play easy", "key Escape");
+        Assert.Equal("main_menu", LastScene);
 
-        Assert.DoesNotContain("ride_to_shop", Play("wait 1", "press Play easy", "click 0 0"));
+        Play("wait 1", "press Play easy", "click 0 0");
+        Assert.Equal("LivingRoom", LastScene);
         PlayerPrefs.SetInt("Win", 3);
-        Assert.EndsWith("scene: ride_to_shop\n", Run("click 0 0").Replace("\r", "").Split("sound: car")[0]);
+        Run("click 0 0");
+        Assert.Equal("ride_to_shop", LastScene);
     }
 
     [Fact]
@@ -128,12 +140,13 @@ public class JobTests
     {
         Play("wait 1");
         UnityEngine.SceneManagement.SceneManager.LoadScene("LivingRoom2");
-        var text = Run("wait 6").Replace("\r", "");
+        Run("wait 6");
         Assert.Equal(7.22f, Find("Peppa").transform.position.x, 2);
         Assert.True(Find("Father/anim").GetComponent<Animator>().GetBool("stay"));
-        Assert.DoesNotContain("Final", text);
-        text = Run("wait 7").Replace("\r", "");
-        Assert.Contains("sound: dp - Hippo Pepa and her Dad bought carnival costumes\nsound: pp - Mom, look what we have bought\nsound: mp - Excellent\nscene: Final", text);
+        Assert.Equal("LivingRoom2", LastScene);
+        Run("wait 7");
+        Assert.Equal(new[] { "sound: door", "sound: dp - Hippo Pepa and her Dad bought carnival costumes", "sound: pp - Mom, look what we have bought", "sound: mp - Excellent" }, Lines("sound:"));
+        Assert.Equal("Final", LastScene);
     }
 
     [Fact]
@@ -153,7 +166,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_SevenTapsOpenThePasswordWindow_1606OpensThePanel_CancelGoesToTheFirstScene()
+    public void Job16_TapsOpenThePasswordWindow_1606OpensThePanel_CancelGoesToTheFirstScene()
     {
         Play("wait 1");
         for (int i = 0; i < 8; i++) Run("click Canvas/Logo");
@@ -165,6 +178,7 @@ public class JobTests
 
         Play("wait 1");
         for (int i = 0; i < 8; i++) Run("click Canvas/Logo");
-        Assert.EndsWith("scene: startup\n", Run("press Cancel").Replace("\r", ""));
+        Run("press Cancel");
+        Assert.Equal("startup", LastScene);
     }
 }

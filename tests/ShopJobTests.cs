@@ -14,7 +14,7 @@ public class ShopJobTests
         Host.Reset();
         Host.Out = output;
         UnityEngine.Random.InitState(1);
-        C_CashBoxControll._done = false;
+        C_CashBoxControll._done = C_Scene3Controll._win = false;
         Program.Register();
         Host.Start(scene);
     }
@@ -33,8 +33,8 @@ public class ShopJobTests
     [Fact]
     public void ShopFromTheMenuShowsTheListThenTheRunAndTheEasyLevelKeepsAWornNeededItem()
     {
-        Begin("startup");
-        foreach (var line in new[] { "wait 1", "press Play easy", "wait 12" }) Program.Run(line);
+        Begin("main_menu");
+        foreach (var line in new[] { "press Play easy", "wait 12" }) Program.Run(line);
         Assert.Contains("scene: shop_inside", output.ToString());
         var shop = C_Scene3Controll.Instance;
         Assert.True(shop.mv_List.activeSelf);
@@ -83,6 +83,7 @@ public class ShopJobTests
         Begin("shop_inside");
         Program.Run("wait 80");
         Assert.DoesNotContain("shop_music_last", output.ToString());
+        Assert.True(C_Scene3Controll.Instance.isPodskazka);
         Program.Run("wait 60");
         var text = output.ToString();
         Assert.Contains("sound: shop_music_last", text);

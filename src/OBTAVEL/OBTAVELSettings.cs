@@ -34,7 +34,7 @@ namespace OBTAVEL {
 
 		public static bool isUnlockedProgress {
 			get { return PlayerPrefs.GetInt("UnlockedProgress", 0) == 1; }
-			set { PlayerPrefs.SetInt("UnlockedProgress", value ? 1 : 0); }
+			set { PlayerPrefs.SetInt("UnlockedProgress", value ? 1 : 0); NextFrameCall.SavePrefs(); }
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: GameObject, Component, Behaviour, Transform and RectTransform.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,7 +11,6 @@ namespace UnityEngine
         [NonSerialized] internal bool activeSelf0 = true, keep;
         [NonSerialized] internal string scene;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
@@ -102,7 +100,6 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
     }
 
@@ -114,12 +111,12 @@ namespace UnityEngine
         public bool enabled
         {
             get => _enabled;
-            set { if (_enabled == value) return; var was = Engine.IsLive(this); _enabled = value; Engine.EnabledChanged(this, was); }
+            set { if (_enabled == value) return; _enabled = value; Engine.EnabledChanged(this); }
         }
         public bool isActiveAndEnabled => _enabled && gameObject != null && gameObject.activeInHierarchy;
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parent0;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -170,7 +167,6 @@ namespace UnityEngine
             foreach (var part in path.Split('/')) { t = t.children.FirstOrDefault(c => c.name == part); if (t == null) return null; }
             return t;
         }
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class RectTransform : Transform

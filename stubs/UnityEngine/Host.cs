@@ -94,7 +94,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour mb, string name, double due, float rate, int frame)> timers = new List<(MonoBehaviour, string, double, float, int)>();
-        internal static readonly List<(Object obj, double due)> doomed = new List<(Object, double)>();
+        internal static readonly List<Object> doomed = new List<Object>();
         internal static readonly List<string> scenes = new List<string>();
         internal static readonly List<(string name, SceneManagement.LoadSceneMode mode)> loads = new List<(string, SceneManagement.LoadSceneMode)>();
         internal static string activeScene = "", buildScene;
@@ -171,7 +171,6 @@ namespace UnityEngine
             Safe(() => { if (m.Invoke(mb, null) is IEnumerator e) mb.StartCoroutine(e); });
         }
 
-        internal static bool IsLive(Behaviour b) => b.live;
         internal static List<Behaviour> ActiveBehaviours(GameObject go) => go.GetComponentsInChildren<Behaviour>(true).Where(b => b.live).ToList();
 
         // Awake / OnEnable for everything newly active under go (deferred while a scene builder runs).
@@ -184,7 +183,7 @@ namespace UnityEngine
         {
             if (b.destroyed || !b.gameObject.activeInHierarchy) return;
             if (b is MonoBehaviour mb && !mb.awoken) { mb.awoken = true; Send(mb, "Awake"); }
-            if (b.enabled && !b.live && !b.destroyed && b.gameObject.activeInHierarchy)
+            if (b.enabled && !b.live && !b.destroyed && b.gameObject.activeInHierarchy) // Awake may have changed these
             {
                 b.live = true;
                 if (b is MonoBehaviour m) Send(m, "OnEnable"); else b.Enabled(true);
@@ -207,18 +206,13 @@ namespace UnityEngine
         }
         internal static void Reparented(GameObject go, List<Behaviour> before) { Deactivate(before); Activate(go); }
         internal static void Added(Component c) { c.OnAdded(); if (c is Behaviour b && !building) Wake(b); }
-        internal static void EnabledChanged(Behaviour b, bool was)
-        {
-            if (b.enabled) { if (!building) Wake(b); }
-            else Sleep(b);
-        }
+        internal static void EnabledChanged(Behaviour b) { if (!b.enabled) Sleep(b); else if (!building) Wake(b); }
 
         internal static void StopRoutines(MonoBehaviour mb, Func<Coroutine, bool> which)
         {
             foreach (var c in routines) if (c.owner == mb && (which == null || which(c))) c.done = true;
         }
 
-        internal static void Destroy(Object obj, float t) { if (!ReferenceEquals(obj, null)) doomed.Add((obj, time + t)); }
         internal static void DestroyNow(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
@@ -257,7 +251,7 @@ namespace UnityEngine
             foreach (var mb in Behaviours()) if (mb.live && !mb.started) { mb.started = true; Send(mb, "Start"); }
             Pointer();
             foreach (var mb in Behaviours()) if (mb.live && mb.started) Send(mb, "Update");
-            foreach (var c in routines.ToList()) if (!c.done && c.frame < frameCount && c.Ready(false)) c.Step();
+            foreach (var c in routines.ToList()) if (!c.done && c.frame < frameCount && c.Ready()) c.Step();
             foreach (var t in timers.ToList())
                 if (t.frame < frameCount && time >= t.due - 1e-4 && timers.Remove(t))
                 {
@@ -274,11 +268,10 @@ namespace UnityEngine
 
         internal static void EndOfFrame()
         {
-            for (int guard = 0; guard < 100; guard++)
+            while (doomed.Count > 0)
             {
-                var due = doomed.Where(d => d.due <= time + 1e-4).ToList();
-                if (due.Count == 0) break;
-                foreach (var d in due) { doomed.Remove(d); DestroyNow(d.obj); }
+                var due = doomed.ToList(); doomed.Clear();
+                foreach (var d in due) DestroyNow(d);
             }
             while (loads.Count > 0)
             {

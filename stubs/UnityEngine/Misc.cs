@@ -2,7 +2,6 @@
 // registry the host fills), WWW/AssetBundle (no network), immediate-mode GUI (no drawing) and attributes.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {

@@ -11,11 +11,10 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
-        public Coroutine StartCoroutine(string methodName, object value = null)
+        public Coroutine StartCoroutine(string methodName)
         {
             var m = Engine.Method(GetType(), methodName);
-            if (m == null) return null;
-            return Begin((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), methodName);
+            return m == null ? null : Begin((IEnumerator)m.Invoke(this, null), methodName);
         }
         Coroutine Begin(IEnumerator e, string name)
         {
@@ -28,14 +27,12 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) => Engine.StopRoutines(this, c => c.method == methodName);
         public void StopCoroutine(Coroutine routine) => Engine.StopRoutines(this, c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopRoutines(this, c => c.stack.Contains(routine));
         public void StopAllCoroutines() => Engine.StopRoutines(this, null);
 
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.timers.Add((this, methodName, Engine.time + time, repeatRate, Engine.frameCount));
         public void CancelInvoke() => Engine.timers.RemoveAll(t => t.mb == this);
         public void CancelInvoke(string methodName) => Engine.timers.RemoveAll(t => t.mb == this && t.name == methodName);
-
     }
 
     public class YieldInstruction { }
@@ -50,16 +47,8 @@ namespace UnityEngine
         internal bool done;
         internal int frame;
 
-        internal bool Ready(bool endOfFrame)
-        {
-            switch (wait)
-            {
-                case WaitForEndOfFrame: return endOfFrame;
-                case WaitForSeconds: return Engine.time >= until - 1e-4;
-                case Coroutine c: return c.done;
-                default: return true;
-            }
-        }
+        // null, WWW: the next frame; WaitForEndOfFrame is resumed by the frame's end instead.
+        internal bool Ready() => wait switch { WaitForEndOfFrame => false, WaitForSeconds => Engine.time >= until - 1e-4, Coroutine c => c.done, _ => true };
 
         // Runs until the next yield that waits; nested IEnumerators run inside.
         internal void Step()

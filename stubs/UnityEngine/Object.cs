@@ -14,7 +14,6 @@ namespace UnityEngine
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => _name;
         internal virtual void SetName(string v) => _name = v;
-        public override string ToString() => name + " (" + GetType().Name + ")";
 
         static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
         public static bool operator ==(Object a, Object b) => Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true;
@@ -23,7 +22,8 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object u ? ReferenceEquals(this, u) : o == null && !Alive(this);
         public override int GetHashCode() => base.GetHashCode();
 
-        public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
+        // At the end of the frame.
+        public static void Destroy(Object obj) { if (!ReferenceEquals(obj, null)) Engine.doomed.Add(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -73,7 +73,7 @@ namespace UnityEngine
             internal GameObject Structure(GameObject src)
             {
                 var go = new GameObject(src.name, src.transform.GetType());
-                go.tag = src.tag; go.layer = src.layer; go.activeSelf0 = src.activeSelf;
+                go.tag = src.tag; go.activeSelf0 = src.activeSelf;
                 map[src] = go; map[src.transform] = go.transform;
                 foreach (var c in src.components)
                     if (c is not Transform)

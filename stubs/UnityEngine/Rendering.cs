@@ -69,7 +69,7 @@ namespace UnityEngine
         public void SetBool(string n, bool v) => Set(n, v);
         public void SetInteger(string n, int v) => Set(n, v);
         public bool GetBool(string n) => P.TryGetValue(n, out var v) && v is bool b && b;
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0) => State = stateName;
+        public void Play(string stateName) => State = stateName;
     }
 
     public class Camera : Behaviour
@@ -86,13 +86,7 @@ namespace UnityEngine
     {
         public RenderMode renderMode;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
         internal override void OnAdded() { if (transform is not RectTransform) gameObject.AddComponent<RectTransform>(); }
-    }
-    public class CanvasGroup : Component
-    {
-        public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
     }
 }
