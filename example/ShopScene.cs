@@ -6,7 +6,7 @@ using static Build;
 
 public static class ShopScene
 {
-    public const int Suits = 46;
+    const int Suits = 46;
     // Top shelf list n holds part parts[n - 1] of every suit: sprite "suit_n_part" (1 head, 2 body, 4 hand); shoes "suit_2".
     static readonly int[] parts = { 1, 2, 4, 4, 1 };
 

@@ -191,7 +191,7 @@ namespace OBTAVEL
                 InitAdStatus(AdType.Banner);
                 InitAdStatus(AdType.Rewarded);
                 InitAdStatus(AdType.Native);
-                DelayedCallHandler.InvokeRepeating (baseObject, UpdateAdStatus, 1, false, false);
+                DelayedCallHandler.InvokeRepeating (this, UpdateAdStatus, 1, false, false);
                 #endregion
 
                 var settings_info = new StringBuilder();

@@ -55,7 +55,7 @@ namespace UnityEngine
     {
         string _text = "";
         public Color color = Color.white;
-        public string text { get => _text; set { if (value != _text && !Engine.building) Host.Print("text: " + name + ": " + value); _text = value; } }
+        public string text { get => _text; set { if (value != _text && !Engine.building && !destroyed) Host.Print("text: " + name + ": " + value); _text = value; } }
     }
 
     // Keeps its parameters and the last state played.

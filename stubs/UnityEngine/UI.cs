@@ -76,7 +76,7 @@ namespace UnityEngine.UI
         public int resizeTextMaxSize = 40;
         public TextAnchor alignment;
         public bool resizeTextForBestFit;
-        public string text { get => _text; set { value ??= ""; if (value != _text && !Engine.building) Host.Print("text: " + name + ": " + value); _text = value; } }
+        public string text { get => _text; set { value ??= ""; if (value != _text && !Engine.building && !destroyed) Host.Print("text: " + name + ": " + value); _text = value; } }
     }
 
     public class Selectable : MonoBehaviour
