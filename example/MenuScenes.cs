@@ -24,6 +24,7 @@ public static class MenuScenes
         ButtonObj("No", dialog.transform, m.f_No);
         TextObj("Text", dialog.transform);
         var buttons = Obj("Buttons", m.transform).transform;
+        buttons.gameObject.AddComponent<RectTransformAligner>();
         ButtonObj("Play easy", buttons, m.f_Play2);
         ButtonObj("Play hard", buttons, m.f_Play4);
         ButtonObj("Rate", buttons, m.f_Rate);

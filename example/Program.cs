@@ -14,6 +14,7 @@ public static class Program
         {
             if (args[i] == "--editor") Host.IsEditor = true;
             if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[++i]));
+            if (args[i] == "--screen") { var wh = args[++i].Split('x'); Screen.width = int.Parse(wh[0]); Screen.height = int.Parse(wh[1]); }
         }
         Register();
         Host.Start("startup");
@@ -101,7 +102,8 @@ public static class Program
     static void Show(GameObject go)
     {
         var t = go.transform.position;
-        string s = go.name + ": active " + go.activeInHierarchy + ", position " + t.x + " " + t.y + " " + t.z;
+        string s = go.name + ": active " + go.activeInHierarchy + ", position " + t.x + " " + t.y + " " + t.z + ", scale " + go.transform.localScale.x;
+        if (go.transform is RectTransform rt) s += ", size " + rt.sizeDelta.x + " " + rt.sizeDelta.y;
         var sr = go.GetComponent<SpriteRenderer>();
         var img = go.GetComponent<Image>();
         var sprite = sr != null ? sr.sprite : img != null ? img.sprite : null;

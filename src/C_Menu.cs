@@ -23,6 +23,7 @@ public class C_Menu : MonoBehaviour
     {
         f_CheckLang();
         PlayerPrefs.SetString("LastScene", "Scene1");
+        C_Scene3Controll._win = false;
         mv_peppa.f_DressPattern(21);
         StartCoroutine("f_StartAction");
     }

@@ -4,6 +4,7 @@ using System.IO;
 using OBTAVEL;
 using OBTAVEL.ADS;
 using OBTAVEL.Audio;
+using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
@@ -57,6 +58,11 @@ public class CoreTests
 		AudioController.GetGroup(StreamGroup.MUSIC).Mute(true);
 		Assert.True(Common.IsGroupSettingsMuted(StreamGroup.MUSIC));
 		Assert.False(Common.IsGroupSettingsMuted(StreamGroup.VOICE));
+		Assert.True(Common.IsMusicLikeGroup(StreamGroup.MUSIC));
+		Assert.False(Common.IsMusicLikeGroup(StreamGroup.FX));
+		AudioController.GetGroup(StreamGroup.FX).Volume = 0.25f;
+		Assert.Equal(0.25f, Common.GetGroupVolume(StreamGroup.FX));
+		Assert.False(Common.IsSoloGroup(StreamGroup.FX));
 		Assert.Equal(1f, AudioController.PlaySound("CheckoutBeep", StreamGroup.MUSIC));
 		Assert.DoesNotContain("sound:", output.ToString());
 		Assert.Equal(1, PlayerPrefs.GetInt("MUSICMuted"));
@@ -122,5 +128,13 @@ public class CoreTests
 		ExternalLinksManager.AddLink(view);
 		ExternalLinksManager.DeleteLink(view);
 		Assert.Equal(new[] { true }, view.shown);
+	}
+
+	[Fact]
+	public void SameOrSubclassCountsTheTypeItself()
+	{
+		Assert.True(typeof(AudioController).IsSameOrSubclassOf(typeof(AudioControllerBase)));
+		Assert.True(typeof(AudioController).IsSameOrSubclassOf(typeof(AudioController)));
+		Assert.False(typeof(AudioControllerBase).IsSameOrSubclassOf(typeof(AudioController)));
 	}
 }

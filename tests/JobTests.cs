@@ -8,12 +8,14 @@ public class JobTests
 {
     StringWriter output;
     SystemLanguage language = SystemLanguage.English;
+    int width = 1280;
 
     // A fresh start (first entry unless `returning`), then the commands; returns what was printed.
     string Play(bool returning, params string[] commands)
     {
         Host.Reset();
         Application.systemLanguage = language;
+        Screen.width = width;
         Host.Out = output = new StringWriter();
         C_DataDownload.first_enter_scene = returning;
         C_Scene3Controll._win = false;
@@ -133,6 +135,18 @@ public class JobTests
         Assert.Contains("scene: ride_from_shop", Run("wait 1"));
         Assert.Equal("bg_home", Find("bg").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Contains("scene: LivingRoom2", Run("wait 6"));
+        Run("key Escape", "wait 1", "press Play easy", "wait 11");
+        Assert.Equal("shop_inside", LastScene);
+    }
+
+    [Fact]
+    public void Job14_AlignerWidensThePanelOnAWiderScreenOnly()
+    {
+        Play("wait 1");
+        Assert.Equal(0, ((RectTransform)Find("Canvas/Menu/Buttons").transform).sizeDelta.x);
+        width = 1620;
+        Play("wait 1");
+        Assert.Equal(23.61f, ((RectTransform)Find("Canvas/Menu/Buttons").transform).sizeDelta.x, 2);
     }
 
     [Fact]
