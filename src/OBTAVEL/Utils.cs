@@ -7,9 +7,9 @@ using System.Text;
 
 namespace OBTAVEL {
 	public static class Utils {
-		///<summary>Shuffles the list (or, with copy, a new list of its elements) and returns it</summary>
+		///<summary>A new list of the list's elements in random order (every caller asks for a copy)</summary>
 		public static List<T> Shuffle<T>(List<T> list, bool copy) {
-			List<T> result = copy ? new List<T>(list) : list;
+			List<T> result = new List<T>(list);
 			for (int i = result.Count - 1; i > 0; i--) {
 				int j = UnityEngine.Random.Range(0, i + 1);
 				T item = result[i];

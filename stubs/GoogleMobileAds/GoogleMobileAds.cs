@@ -2,7 +2,6 @@
 // OnAdLoaded on the coming frame; a full-screen ad shown stays 2 s of game time, then a rewarded
 // video rewards, and the ad closes (MobileAds.CloseAd() closes it at once, unrewarded). Shows and hides print "ad: ...".
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -18,27 +17,20 @@ namespace GoogleMobileAds.Api
 		public AdSize(int width, int height) { Width = width; Height = height; }
 	}
 
+	// The stand-in serves the same ad whatever the request asks.
 	public class AdRequest
 	{
-		public Dictionary<string, string> Extras { get; private set; }
-		public bool ChildDirected { get; private set; }
-
 		public class Builder
 		{
-			readonly AdRequest request = new AdRequest { Extras = new Dictionary<string, string>() };
-			public Builder AddExtra(string key, string value) { request.Extras[key] = value; return this; }
-			public Builder TagForChildDirectedTreatment(bool tag) { request.ChildDirected = tag; return this; }
-			public AdRequest Build() => request;
+			public Builder AddExtra(string key, string value) => this;
+			public Builder TagForChildDirectedTreatment(bool tag) => this;
+			public AdRequest Build() => new AdRequest();
 		}
 	}
 
 	public class AdFailedToLoadEventArgs : EventArgs { public string Message { get; set; } }
 
-	public class Reward : EventArgs
-	{
-		public string Type { get; set; }
-		public double Amount { get; set; }
-	}
+	public class Reward : EventArgs { }
 
 	public static class MobileAds
 	{
@@ -50,15 +42,7 @@ namespace GoogleMobileAds.Api
 		// The user closes the full-screen ad on screen now; a rewarded video closed so gives no reward.
 		public static void CloseAd() => showing?.Close(false);
 
-		static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
-
-		static MobileAds()
-		{
-			Host.OnFrame += () => { foreach (var t in timers.ToArray()) if (Time.time >= t.due - 1e-4f && timers.Remove(t)) t.action(); };
-			Host.OnReset += () => { timers.Clear(); showing = null; RewardBasedVideoAd.instance = null; };
-		}
-
-		internal static void Later(float seconds, Action action) => timers.Add((Time.time + seconds, action));
+		static MobileAds() { Host.OnReset += () => { showing = null; RewardBasedVideoAd.instance = null; }; }
 	}
 
 	public abstract class AdBase
@@ -72,7 +56,7 @@ namespace GoogleMobileAds.Api
 
 		internal AdBase(string kind) { this.kind = kind; }
 
-		protected void Load() => MobileAds.Later(0f, () =>
+		protected void Load() => Host.Later(0f, () =>
 		{
 			if (destroyed) return;
 			loaded = true;
@@ -90,7 +74,7 @@ namespace GoogleMobileAds.Api
 			Host.Print("ad: " + kind + " shown");
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			Started();
-			MobileAds.Later(MobileAds.ShowSeconds, () => Close(true));
+			Host.Later(MobileAds.ShowSeconds, () => Close(true));
 		}
 
 		internal void Close(bool finished)
@@ -157,6 +141,6 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId) => Load();
 		protected override void Started() => OnAdStarted?.Invoke(this, EventArgs.Empty);
-		protected override void Finished() => OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+		protected override void Finished() => OnAdRewarded?.Invoke(this, new Reward());
 	}
 }

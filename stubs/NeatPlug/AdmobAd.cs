@@ -1,7 +1,6 @@
 // Stand-in for NeatPlug's AdMob plugin (AdmobAd): a plain ad service reporting through AdmobAdAgent's static events.
 // Loads answer on the coming frame (a failure until Init got the ad unit ids); a shown interstitial closes by itself
 // after 2 s of game time. Shows and hides print "ad: ...".
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -50,7 +49,7 @@ public class AdmobAd
 		banner_loaded = false;
 		banner_visible = !hide;
 		BannerChanged();
-		Later(0f, () =>
+		Host.Later(0f, () =>
 		{
 			banner_loaded = initialised;
 			BannerChanged();
@@ -76,7 +75,7 @@ public class AdmobAd
 	}
 
 	public void LoadInterstitialAd(bool testMode, Dictionary<string, string> extras, TagForChildrenDirectedTreatment tagging) =>
-		Later(0f, () =>
+		Host.Later(0f, () =>
 		{
 			interstitial_loaded = initialised;
 			AdmobAdAgent.InterstitialLoaded(initialised ? null : "AdmobAd is not initialised");
@@ -88,7 +87,7 @@ public class AdmobAd
 		interstitial_showing = true;
 		Host.Print("ad: interstitial shown");
 		AdmobAdAgent.InterstitialShown(true);
-		Later(ShowSeconds, () =>
+		Host.Later(ShowSeconds, () =>
 		{
 			interstitial_showing = interstitial_loaded = false;
 			Host.Print("ad: interstitial closed");
@@ -96,13 +95,5 @@ public class AdmobAd
 		});
 	}
 
-	static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
-
-	static AdmobAd()
-	{
-		Host.OnFrame += () => { foreach (var t in timers.ToArray()) if (Time.time >= t.due - 1e-4f && timers.Remove(t)) t.action(); };
-		Host.OnReset += () => { timers.Clear(); instance = new AdmobAd(); AdmobAdAgent.Reset(); };
-	}
-
-	static void Later(float seconds, Action action) => timers.Add((Time.time + seconds, action));
+	static AdmobAd() { Host.OnReset += () => { instance = new AdmobAd(); AdmobAdAgent.Reset(); }; }
 }

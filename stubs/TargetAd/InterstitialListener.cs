@@ -2,7 +2,6 @@
 // Request answers OnLoaded(-1) on the coming frame; a shown ad closes by itself after 2 s of game time, a rewarded
 // one completing first; InterstitialListener.CloseAd() closes the ad on screen at once, uncompleted. Prints "ad: ...".
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace OBTAVEL.ADS.TargetAd.Unity
@@ -44,7 +43,7 @@ namespace OBTAVEL.ADS.TargetAd.Unity
 			kind = "rewarded"; loaded_cb = p.OnLoaded; shown_cb = p.OnShown; closed_cb = p.OnClosed; completed_cb = p.OnCompleted;
 		}
 
-		public void Request() => Later(0f, () => { loaded = true; loaded_cb(-1); });
+		public void Request() => Host.Later(0f, () => { loaded = true; loaded_cb(-1); });
 
 		public bool IsLoaded() => loaded;
 
@@ -54,7 +53,7 @@ namespace OBTAVEL.ADS.TargetAd.Unity
 			showing = this;
 			Host.Print("ad: " + kind + " shown");
 			shown_cb();
-			Later(ShowSeconds, () => Close(true));
+			Host.Later(ShowSeconds, () => Close(true));
 		}
 
 		// The user closes the ad on screen now: a rewarded one so closed is not completed.
@@ -70,14 +69,6 @@ namespace OBTAVEL.ADS.TargetAd.Unity
 			closed_cb();
 		}
 
-		static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
-
-		static InterstitialListener()
-		{
-			Host.OnFrame += () => { foreach (var t in timers.ToArray()) if (Time.time >= t.due - 1e-4f && timers.Remove(t)) t.action(); };
-			Host.OnReset += () => { timers.Clear(); showing = null; };
-		}
-
-		static void Later(float seconds, Action action) => timers.Add((Time.time + seconds, action));
+		static InterstitialListener() { Host.OnReset += () => showing = null; }
 	}
 }

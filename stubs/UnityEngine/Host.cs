@@ -27,7 +27,7 @@ namespace UnityEngine
             foreach (var go in Engine.all.ToList()) if (!go.destroyed) Engine.Safe(() => Engine.DestroyNow(go));
             Engine.ResetState();
             IsEditor = Verbose = HasQuit = false; Platform = RuntimePlatform.Android; Errors.Clear();
-            PlayerPrefs.DeleteAll(); Resources.registry.Clear(); Input.Reset();
+            PlayerPrefs.DeleteAll(); Resources.registry.Clear(); Input.Reset(); later.Clear();
             Application.systemLanguage = SystemLanguage.English; Screen.width = 1280; Screen.height = 720;
             OnReset?.Invoke();
         }
@@ -39,10 +39,17 @@ namespace UnityEngine
                 Engine.initDone = true;
                 foreach (var m in Engine.inits ??= Engine.InitMethods().ToList()) Engine.Safe(() => m.Invoke(null, null));
             }
-            Engine.LoadNow(firstScene, SceneManagement.LoadSceneMode.Single);
+            Engine.LoadNow(firstScene);
         }
 
-        public static void Frame() => Engine.Frame(() => OnFrame?.Invoke());
+        public static void Frame() => Engine.Frame(() =>
+        {
+            OnFrame?.Invoke();
+            foreach (var t in later.ToArray()) if (Time.time >= t.due - 1e-4f && later.Remove(t)) t.action();
+        });
+        // For the ad stand-ins: runs action once, in the first frame after that much game time.
+        static readonly List<(float due, Action action)> later = new List<(float, Action)>();
+        internal static void Later(float seconds, Action action) => later.Add((Time.time + seconds, action));
         public static void Wait(float seconds)
         {
             double end = Engine.time + seconds;
@@ -96,7 +103,7 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour mb, string name, double due, float rate, int frame)> timers = new List<(MonoBehaviour, string, double, float, int)>();
         internal static readonly List<Object> doomed = new List<Object>();
         internal static readonly List<string> scenes = new List<string>();
-        internal static readonly List<(string name, SceneManagement.LoadSceneMode mode)> loads = new List<(string, SceneManagement.LoadSceneMode)>();
+        internal static readonly List<string> loads = new List<string>();
         internal static string activeScene = "", buildScene;
         internal static double time;
         internal static int frameCount;
@@ -276,17 +283,14 @@ namespace UnityEngine
             while (loads.Count > 0)
             {
                 var l = loads[0]; loads.RemoveAt(0);
-                LoadNow(l.name, l.mode);
+                LoadNow(l);
             }
         }
 
-        internal static void LoadNow(string name, SceneManagement.LoadSceneMode mode)
+        internal static void LoadNow(string name)
         {
-            if (mode == SceneManagement.LoadSceneMode.Single)
-            {
-                foreach (var go in all.ToList()) if (!go.destroyed && !go.keep && go.transform.parent == null) DestroyNow(go);
-                scenes.Clear(); activeScene = name;
-            }
+            foreach (var go in all.ToList()) if (!go.destroyed && !go.keep && go.transform.parent == null) DestroyNow(go);
+            scenes.Clear(); activeScene = name;
             scenes.Add(name);
             building = true; buildScene = name;
             try { if (builders.TryGetValue(name, out var b)) Safe(b); }

@@ -22,5 +22,5 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 }

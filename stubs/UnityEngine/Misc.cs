@@ -75,7 +75,6 @@ namespace UnityEngine
     {
         internal static string press;
         internal static bool pressed;
-        public static Color color = Color.white;
         public static bool Button(Rect r, string text)
         {
             bool hit = press != null ? text == press || text.Split('\n')[0] == press
@@ -96,9 +95,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        internal Type m_Type0, m_Type1;
+        internal Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
     }
     [AttributeUsage(AttributeTargets.Method)] public class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
     public class RectOffset { public RectOffset(int left, int right, int top, int bottom) { } }

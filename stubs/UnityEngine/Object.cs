@@ -30,17 +30,15 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keep = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
-        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object => FindObjectsOfType(typeof(T), includeInactive).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type t, bool includeInactive = false)
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
-            var r = new List<Object>();
+            var r = new List<T>();
             foreach (var go in Engine.Objects())
                 if (includeInactive || go.activeInHierarchy)
                 {
-                    if (t.IsInstanceOfType(go)) r.Add(go);
-                    foreach (var c in go.components) if (t.IsInstanceOfType(c)) r.Add(c);
+                    if (go is T g) r.Add(g);
+                    foreach (var c in go.components) if (c is T t) r.Add(t);
                 }
             return r.ToArray();
         }

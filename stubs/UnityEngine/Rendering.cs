@@ -49,7 +49,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, UpperCenter }
 
     public class TextMesh : Component
     {
@@ -81,7 +81,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, gameObject != null ? transform.position.z : -10), new Vector3(0, 0, 1));
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay }
     public class Canvas : Behaviour
     {
         public RenderMode renderMode;

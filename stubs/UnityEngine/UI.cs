@@ -38,15 +38,14 @@ namespace UnityEngine.EventSystems
         // The scene's enabled EventSystem, else an unattached one, so that scripts can always ask it.
         public static EventSystem current => FindObjectsOfType<EventSystem>().FirstOrDefault(e => e.enabled) ?? (fallback ??= new EventSystem());
         public GameObject currentSelectedGameObject => selected;
-        public void SetSelectedGameObject(GameObject go) => selected = go;
-        // True when the mouse is over a UI element that takes clicks: an enabled Graphic with raycastTarget under an enabled Canvas.
+        // True when the mouse is over a UI element that takes clicks: an enabled Graphic under an enabled Canvas.
         public bool IsPointerOverGameObject() => UiHit(Input.mousePosition) != null;
 
         // Top-most UI element under the point: highest Canvas sortingOrder, then last in the hierarchy (drawn last).
         internal static GameObject UiHit(Vector3 p)
             => Engine.Objects().Select((g, i) => (g, i))
                 .Where(t => t.g.activeInHierarchy && t.g.transform is RectTransform rt && rt.WorldRect().Contains(p)
-                    && t.g.GetComponents<UI.Graphic>().Any(x => x.enabled && x.raycastTarget))
+                    && t.g.GetComponents<UI.Graphic>().Any(x => x.enabled))
                 .Select(t => (t.g, t.i, c: t.g.GetComponentInParent<Canvas>()))
                 .Where(t => t.c != null && t.c.enabled)
                 .OrderByDescending(t => t.c.sortingOrder).ThenByDescending(t => t.i).Select(t => t.g).FirstOrDefault();
@@ -58,7 +57,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public RectTransform rectTransform => transform as RectTransform;
         internal override void OnAdded() { if (transform is not RectTransform) gameObject.AddComponent<RectTransform>(); }
     }
@@ -83,7 +81,7 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Graphic targetGraphic;
-        public void Select() => EventSystem.current.SetSelectedGameObject(gameObject);
+        public void Select() => EventSystem.selected = gameObject;
         protected bool Usable => isActiveAndEnabled && interactable;
     }
 
@@ -104,7 +102,7 @@ namespace UnityEngine.UI
     // A click focuses it (EventSystem's selected object); Host.Type types into it.
     public class InputField : Selectable, IPointerClickHandler
     {
-        public enum ContentType { Standard, IntegerNumber, Pin }
+        public enum ContentType { Standard, Pin }
         public enum CharacterValidation { None, Integer }
         public enum LineType { SingleLine, MultiLineNewline }
         public UnityEvent<string> onEndEdit = new UnityEvent<string>();
@@ -114,15 +112,14 @@ namespace UnityEngine.UI
         public bool readOnly;
         public Text textComponent;
         string _text = "";
-        // Integer validation (or a Pin / IntegerNumber field) keeps digits and a leading minus only.
+        // Integer validation (or a Pin field) keeps digits only.
         public string text
         {
             get => _text;
             set
             {
                 value ??= "";
-                if (characterValidation == CharacterValidation.Integer || contentType != ContentType.Standard)
-                    value = new string(value.Where((ch, i) => char.IsDigit(ch) || (ch == '-' && i == 0 && contentType != ContentType.Pin)).ToArray());
+                if (characterValidation == CharacterValidation.Integer || contentType == ContentType.Pin) value = new string(value.Where(char.IsDigit).ToArray());
                 _text = value;
                 if (textComponent != null) textComponent.text = value;
             }

@@ -1,6 +1,6 @@
 /*
  * Editor helpers: DrawBannerRectGUI draws a box in place of a banner, at its screen position and
- * size (offset: distance from the screen's edge; a default colour keeps the GUI's own).
+ * size (offset: distance from the screen's edge).
  */
 using UnityEngine;
 
@@ -19,10 +19,7 @@ namespace OBTAVEL.ADS {
 				case AdPosition.Top: case AdPosition.TopLeft: case AdPosition.TopRight: y = offset; break;
 				case AdPosition.Left: case AdPosition.Center: case AdPosition.Right: y = (Screen.height - h) * 0.5f; break;
 			}
-			Color gui_color = GUI.color;
-			if (color != default(Color)) { GUI.color = color; }
 			GUI.Box(new Rect(x, y, w, h), label + size.w + "x" + size.h);
-			GUI.color = gui_color;
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace OBTAVEL.ADS {
 		}
 
 		public static void InterstitialShown() {
-			ManagerGoogle.InterstitialShown();
+			ManagerGoogle.ResetLastInterstitialTime();
 		}
 
 		public static void InterstitialClosed() {

@@ -1,9 +1,8 @@
 /*
- * How SceneLoaderBase switches scenes: at once, or covered by the fade screen that then clears.
+ * How SceneLoaderBase switches scenes: at once.
  */
 namespace OBTAVEL.SceneManagement {
 	public enum TransitionMethod {
-		Instant,
-		Fade
+		Instant
 	}
 }

@@ -2,7 +2,7 @@
  * The game's side of ads. Banners and natives go out as AdsInterop's On... calls; interstitials
  * and rewarded go to AdsInterop.manager, and their shows, closes and completion come back from
  * AdsInterop. An interstitial waits INTERSTITIAL_INTERVAL seconds after the last one unless
- * forced, and none shows while ads are disabled. A rewarded ad that was shown and completed
+ * forced. Ads stay enabled (nothing turns them off). A rewarded ad that was shown and completed
  * before it closed calls its success callback, any other close its failure callback.
  */
 using System;
@@ -10,9 +10,8 @@ using UnityEngine;
 
 namespace OBTAVEL.ADS.Core {
 	public static class ManagerGoogle {
-		public const float INTERSTITIAL_INTERVAL = 60f;
+		const float INTERSTITIAL_INTERVAL = 60f;
 		static float last_interstitial_time;
-		static bool ads_enabled = true;
 		static bool rewarded_shown;
 		static bool rewarded_completed;
 		static Action rewarded_success;
@@ -23,14 +22,7 @@ namespace OBTAVEL.ADS.Core {
 		public static event Action OnRewardedClosed;
 
 		public static bool IsAdmobEnabled() {
-			return ads_enabled;
-		}
-
-		///<summary>Turns ads on or off in every provider (e.g. once ads are bought off)</summary>
-		public static void EnableAds(bool enabled) {
-			ads_enabled = enabled;
-			AdsInterop.OnAdsEnabled?.Invoke(enabled);
-			OnAdsEnabled?.Invoke(enabled);
+			return true;
 		}
 
 		///<summary>Starts the wait before the next interstitial from now</summary>
@@ -64,7 +56,7 @@ namespace OBTAVEL.ADS.Core {
 
 		///<summary>True when an interstitial is shown; OnInterstitialClosed follows when it closes</summary>
 		public static bool ShowInterstitial(bool use_home_ads, bool ignore_interval) {
-			if (!ads_enabled || AdsInterop.manager == null || !AdsInterop.manager.IsAdLoaded(AdType.Interstitial)) { return false; }
+			if (AdsInterop.manager == null || !AdsInterop.manager.IsAdLoaded(AdType.Interstitial)) { return false; }
 			if (!ignore_interval && Time.time - last_interstitial_time < INTERSTITIAL_INTERVAL) { return false; }
 			AdsInterop.manager.ShowInterstitial(use_home_ads);
 			return true;
@@ -81,10 +73,6 @@ namespace OBTAVEL.ADS.Core {
 			rewarded_shown = rewarded_completed = false;
 			AdsInterop.manager.ShowRewarded(use_home_ads);
 			return true;
-		}
-
-		internal static void InterstitialShown() {
-			ResetLastInterstitialTime();
 		}
 
 		internal static void InterstitialClosed() {
