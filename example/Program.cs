@@ -13,6 +13,7 @@ public static class Program
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--editor") Host.IsEditor = true;
+            if (args[i] == "--lang") Application.systemLanguage = Enum.Parse<SystemLanguage>(args[++i]);
             if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[++i]));
             if (args[i] == "--screen") { var wh = args[++i].Split('x'); Screen.width = int.Parse(wh[0]); Screen.height = int.Parse(wh[1]); }
         }
@@ -66,7 +67,7 @@ public static class Program
     {
         var go = GameObject.Find(path);
         var p = path.Trim('/').Split('/', 2);
-        foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && t.name == p[0]))
+        foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null && t.name == p[0]))
             go ??= (p.Length == 1 ? root : root.Find(p[1]))?.gameObject;
         return go ?? throw new Exception("no object " + path);
     }
@@ -85,6 +86,8 @@ public static class Program
         var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b =>
             b.gameObject.activeInHierarchy && b.GetComponentInChildren<Text>() != null && b.GetComponentInChildren<Text>().text == arg);
         if (button != null) { button.onClick.Invoke(); Host.Frame(); return; }
+        var toggle = UnityEngine.Object.FindObjectsOfType<Toggle>().FirstOrDefault(t => t.gameObject.activeInHierarchy && t.GetComponentInChildren<Text>()?.text == arg);
+        if (toggle != null) { Host.Click(toggle.gameObject); return; }
         var p = arg.Split(' ', 2);
         foreach (var mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
         {
