@@ -115,7 +115,7 @@ namespace UnityEngine
         {
             all.Clear(); builders.Clear(); routines.Clear(); timers.Clear(); doomed.Clear(); scenes.Clear(); loads.Clear();
             activeScene = ""; buildScene = null; time = 0; frameCount = 0;
-            building = initDone = false; forcedTarget = pressTarget = null; EventSystem.fallback = null; EventSystem.selected = null; Camera.fallback = null; GUI.press = null;
+            building = initDone = false; forcedTarget = pressTarget = null; EventSystem.fallback = null; EventSystem.selected = null; Camera.fallback = null; GUI.press = null; GUI.drawn.Clear(); GUI.shown.Clear();
         }
 
         internal static void Safe(Action a)
@@ -267,7 +267,7 @@ namespace UnityEngine
                 }
             foreach (var mb in Behaviours()) if (mb.live && mb.started) Send(mb, "LateUpdate");
             Safe(onFrame);
-            if (Application.isEditor) foreach (var mb in Behaviours()) if (mb.live) Send(mb, "OnGUI");
+            if (Application.isEditor) { foreach (var mb in Behaviours()) if (mb.live) Send(mb, "OnGUI"); GUI.EndFrame(); }
             foreach (var c in routines.ToList()) if (!c.done && c.wait is WaitForEndOfFrame) c.Step();
             routines.RemoveAll(c => c.done);
             EndOfFrame();

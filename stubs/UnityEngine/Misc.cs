@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Application, Screen, Debug, PlayerPrefs (in memory), Resources (an in-memory
-// registry the host fills), WWW/AssetBundle (no network), immediate-mode GUI (no drawing) and attributes.
+// registry the host fills), WWW/AssetBundle (no network), immediate-mode GUI (prints what appears and goes) and attributes.
 using System;
 using System.Collections.Generic;
 
@@ -75,14 +75,24 @@ namespace UnityEngine
     {
         internal static string press;
         internal static bool pressed;
+        internal static HashSet<string> drawn = new HashSet<string>(), shown = new HashSet<string>();
+        static void Draw(Rect r, string text) { drawn.Add(string.Join(" ", text.Split('\n', StringSplitOptions.RemoveEmptyEntries)) + " at " + r.x + " " + r.y + " " + r.width + "x" + r.height); }
+        // After a frame's OnGUI: prints "gui: <label> at x y wxh" for what appeared and "gui: gone ..." for what went.
+        internal static void EndFrame()
+        {
+            foreach (var d in drawn) if (!shown.Contains(d)) Host.Print("gui: " + d);
+            foreach (var d in shown) if (!drawn.Contains(d)) Host.Print("gui: gone " + d);
+            (shown, drawn) = (drawn, shown); drawn.Clear();
+        }
         public static bool Button(Rect r, string text)
         {
+            Draw(r, text);
             bool hit = press != null ? text == press || text.Split('\n')[0] == press
                 : Input.GetMouseButtonDown(0) && r.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
             pressed |= hit;
             return hit;
         }
-        public static void Box(Rect r, string text) { }
+        public static void Box(Rect r, string text) { Draw(r, text); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
