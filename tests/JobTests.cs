@@ -159,7 +159,7 @@ public class JobTests
         Assert.True(Find("Father/anim").GetComponent<Animator>().GetBool("stay"));
         Assert.Equal("LivingRoom2", LastScene);
         Run("wait 7");
-        Assert.Equal(new[] { "sound: door", "sound: dp - Hippo Pepa and her Dad bought carnival costumes", "sound: pp - Mom, look what we have bought", "sound: mp - Excellent" }, Lines("sound:"));
+        Assert.Equal(new[] { "sound: door", "sound: music", "sound: sound", "sound: dp - Hippo Pepa and her Dad bought carnival costumes", "sound: pp - Mom, look what we have bought", "sound: mp - Excellent" }, Lines("sound:"));
         Assert.Equal("Final", LastScene);
     }
 

@@ -11,12 +11,15 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
+        float _volume = 1;
+        bool looping;
+        // A looping source that plays silently is heard (printed) once its volume rises above 0.
+        public float volume { get => _volume; set { if (looping && live && _volume <= 0 && !Engine.building) Sound(clip, value); _volume = value; } }
         public bool loop, playOnAwake = true;
         static void Sound(AudioClip c, float vol) { if (c != null && vol > 0) Host.Print("sound: " + c.name); }
         // Playing prints the clip's name, unless the source is inactive or silent (volume 0).
-        public void Play() { if (live) Sound(clip, volume); }
-        public void Stop() { }
+        public void Play() { looping = loop; if (live) Sound(clip, volume); }
+        public void Stop() { looping = false; }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) => Sound(c, 1);
         internal override void Enabled(bool on) { if (on && playOnAwake) Play(); }
     }
