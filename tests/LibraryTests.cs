@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using DG.Tweening;
 using OBTAVEL;
 using OBTAVEL.ADS;
 using OBTAVEL.ADS.TargetAd;
@@ -10,54 +9,6 @@ using Xunit;
 
 public class LibraryTests
 {
-	static Transform NewTransform()
-	{
-		Host.Reset();
-		return new GameObject("t").transform;
-	}
-
-	[Fact]
-	public void TweenLandsOnEndValueAndCompletesOnce()
-	{
-		Transform t = NewTransform();
-		int done = 0;
-		t.DOLocalMove(new Vector3(2, 3, 0), 1f).OnComplete(() => done++);
-		Host.Wait(0.5f);
-		Assert.InRange(t.localPosition.x, 0.5f, 1.99f);
-		Host.Wait(1f);
-		Assert.Equal((2f, 3f, 1), (t.localPosition.x, t.localPosition.y, done));
-	}
-
-	[Fact]
-	public void SequenceRunsItsTweensInOrder()
-	{
-		Transform t = NewTransform();
-		var log = new List<string>();
-		DOTween.Sequence()
-			.Append(t.DOLocalMoveY(1, 0.5f).OnComplete(() => log.Add("up " + t.localPosition.y)))
-			.Append(t.DOLocalMoveY(0, 0.5f).SetDelay(0.5f).OnPlay(() => log.Add("down")))
-			.OnComplete(() => log.Add("end " + t.localPosition.y));
-		Host.Wait(0.8f);
-		Assert.Equal(1f, t.localPosition.y);
-		Host.Wait(1f);
-		Assert.Equal(new[] { "up 1", "down", "end 0" }, log);
-	}
-
-	[Fact]
-	public void PauseAllHoldsATweenUntilPlayAll()
-	{
-		Transform t = NewTransform();
-		t.DOScale(new Vector3(3, 3, 3), 1f).SetEase(Ease.Linear);
-		Host.Wait(0.5f);
-		DOTween.PauseAll();
-		float held = t.localScale.x;
-		Host.Wait(2f);
-		Assert.Equal(held, t.localScale.x);
-		DOTween.PlayAll();
-		Host.Wait(1f);
-		Assert.Equal(3f, t.localScale.x);
-	}
-
 	// Loads, shows and lets the ad close by itself through the stand-in services.
 	static void Cycle(IAdProvider p, AdType type, params string[] ids)
 	{

@@ -43,6 +43,15 @@ public class ShopJobTests
         Assert.True(shop.equipContainer.gameObject.activeSelf && shop.mv_Clock.gameObject.activeSelf && shop.speedControl.activeSelf);
         Program.Run("press Faster");
         Assert.Equal(4, shop.speed);
+        var bars = shop.mv_MoveGmo.transform.GetChild(2);
+        float x = bars.position.x;
+        Program.Run("press Pause");
+        Program.Run("wait 1");
+        Assert.Equal((0f, x), (shop.speed, bars.position.x));
+        Program.Run("press Resume");
+        Program.Run("wait 1");
+        Assert.Equal(4, shop.speed);
+        Assert.True(bars.position.x < x);
 
         Tap(Item(C_Enums.typeItems.boots, true));
         Program.Run("wait 1");
