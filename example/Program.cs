@@ -83,10 +83,9 @@ public static class Program
 
     static void Press(string arg)
     {
-        var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b =>
-            b.gameObject.activeInHierarchy && b.GetComponentInChildren<Text>() != null && b.GetComponentInChildren<Text>().text == arg);
+        var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.GetComponentInChildren<Text>()?.text == arg);
         if (button != null) { button.onClick.Invoke(); Host.Frame(); return; }
-        var toggle = UnityEngine.Object.FindObjectsOfType<Toggle>().FirstOrDefault(t => t.gameObject.activeInHierarchy && t.GetComponentInChildren<Text>()?.text == arg);
+        var toggle = UnityEngine.Object.FindObjectsOfType<Toggle>().FirstOrDefault(t => t.GetComponentInChildren<Text>()?.text == arg);
         if (toggle != null) { Host.Click(toggle.gameObject); return; }
         var p = arg.Split(' ', 2);
         foreach (var mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())

@@ -37,13 +37,11 @@ namespace DG.Tweening
 
 	public static class ShortcutExtensions
 	{
-		static readonly Vector3 all = new Vector3(1, 1, 1);
-
 		public static Tweener DOScale(this Transform t, Vector3 end, float duration) =>
-			new Tweener(t, () => t.localScale, v => t.localScale = v, end, all, duration);
+			new Tweener(t, () => t.localScale, v => t.localScale = v, end, Vector3.one, duration);
 
 		public static Tweener DOLocalMove(this Transform t, Vector3 end, float duration) =>
-			new Tweener(t, () => t.localPosition, v => t.localPosition = v, end, all, duration);
+			new Tweener(t, () => t.localPosition, v => t.localPosition = v, end, Vector3.one, duration);
 
 		public static Tweener DOLocalMoveY(this Transform t, float end, float duration) =>
 			new Tweener(t, () => t.localPosition, v => t.localPosition = v, new Vector3(0, end, 0), new Vector3(0, 1, 0), duration);
@@ -52,7 +50,7 @@ namespace DG.Tweening
 			new Tweener(t, () => t.position, v => t.position = v, new Vector3(end, 0, 0), new Vector3(1, 0, 0), duration);
 
 		public static Tweener DOPunchScale(this Transform t, Vector3 punch, float duration, int vibrato) =>
-			new Tweener(t, () => t.localScale, v => t.localScale = v, punch, all, duration, vibrato);
+			new Tweener(t, () => t.localScale, v => t.localScale = v, punch, Vector3.one, duration, vibrato);
 	}
 
 	public static class TweenSettingsExtensions

@@ -153,8 +153,8 @@ namespace UnityEngine
         internal static List<GameObject> Objects()
         {
             var r = new List<GameObject>();
-            void Walk(GameObject g) { r.Add(g); foreach (var c in g.transform.children.ToList()) Walk(c.gameObject); }
-            foreach (var g in all.ToList()) if (!g.destroyed && g.transform.parent == null) Walk(g);
+            void Walk(GameObject g) { r.Add(g); foreach (var c in g.transform.children) Walk(c.gameObject); }
+            foreach (var g in all) if (!g.destroyed && g.transform.parent == null) Walk(g);
             return r;
         }
         static List<MonoBehaviour> Behaviours() => Objects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
@@ -167,14 +167,13 @@ namespace UnityEngine
         {
             if (methods.TryGetValue((type, name), out var m)) return m;
             for (var t = type; t != null && m == null; t = t.BaseType)
-                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                     .Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+                m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
             return methods[(type, name)] = m;
         }
         internal static void Send(MonoBehaviour mb, string name)
         {
             var m = Method(mb.GetType(), name);
-            if (m == null || m.GetParameters().Length != 0) return;
+            if (m == null) return;
             Safe(() => { if (m.Invoke(mb, null) is IEnumerator e) mb.StartCoroutine(e); });
         }
 
@@ -225,7 +224,7 @@ namespace UnityEngine
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
             if (obj is GameObject go)
             {
-                foreach (var b in ActiveBehaviours(go)) { if (b is MonoBehaviour m) StopRoutines(m, null); Sleep(b); }
+                foreach (var b in ActiveBehaviours(go)) Sleep(b);
                 foreach (var mb in go.GetComponentsInChildren<MonoBehaviour>(true)) Kill(mb);
                 foreach (var g in go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList())
                 {
@@ -237,7 +236,7 @@ namespace UnityEngine
             }
             else if (obj is Component c && c is not Transform)
             {
-                if (c is Behaviour b) { if (b is MonoBehaviour m) StopRoutines(m, null); Sleep(b); }
+                if (c is Behaviour b) Sleep(b);
                 if (c is MonoBehaviour mb) Kill(mb);
                 c.destroyed = true; c.gameObject?.components.Remove(c);
             }

@@ -79,7 +79,6 @@ namespace UnityEngine
                         var nc = (Component)Activator.CreateInstance(c.GetType(), true);
                         nc.gameObject = go; go.components.Add(nc); map[c] = nc;
                     }
-                new Copier().Fields(src.transform, go.transform);
                 foreach (var ch in src.transform.children) Structure(ch.gameObject).transform.SetParent(go.transform, false);
                 return go;
             }

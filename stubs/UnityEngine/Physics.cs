@@ -69,7 +69,7 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
             var c = Engine.Objects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<Collider2D>()).Where(x => x.enabled && !x.destroyed && x.bounds.Contains(origin))
+                .SelectMany(g => g.components.OfType<Collider2D>()).Where(x => x.enabled && x.bounds.Contains(origin))
                 .Select((x, i) => (x, i)).OrderByDescending(t => Order(t.x.gameObject)).ThenByDescending(t => t.i)
                 .Select(t => t.x).FirstOrDefault();
             return new RaycastHit2D { collider = c };

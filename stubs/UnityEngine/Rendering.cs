@@ -17,15 +17,7 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public override Bounds bounds
-        {
-            get
-            {
-                if (sprite == null) return base.bounds;
-                var s = transform.lossyScale; var abs = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
-                return new Bounds(transform.position + Vector3.Scale(sprite.bounds.center, s), Vector3.Scale(sprite.bounds.size, abs));
-            }
-        }
+        public override Bounds bounds => sprite == null ? base.bounds : Collider.Box(transform, sprite.bounds.center, sprite.bounds.size);
     }
 
     public class MeshRenderer : Renderer { }
@@ -82,11 +74,11 @@ namespace UnityEngine
     }
 
     public enum RenderMode { ScreenSpaceOverlay }
+    [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour
     {
         public RenderMode renderMode;
         public int sortingOrder;
         public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
-        internal override void OnAdded() { if (transform is not RectTransform) gameObject.AddComponent<RectTransform>(); }
     }
 }

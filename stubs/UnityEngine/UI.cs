@@ -54,11 +54,11 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform))]
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
         public RectTransform rectTransform => transform as RectTransform;
-        internal override void OnAdded() { if (transform is not RectTransform) gameObject.AddComponent<RectTransform>(); }
     }
 
     public class Image : Graphic
