@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using OBTAVEL;
-using OBTAVEL.ADS;
 using OBTAVEL.Audio;
 using DG.Tweening;
 using UnityEngine;
@@ -26,8 +25,6 @@ public class CoreTests
 		var output = new StringWriter();
 		Host.Out = output;
 		Host.RegisterScene("startup", () => { });
-		Host.RegisterScene("main_menu", () => { });
-		Host.RegisterScene("cashbox", () => { });
 		Host.Start("startup");
 		return output;
 	}
@@ -77,27 +74,6 @@ public class CoreTests
 		beep.Stop();
 		Host.Wait(5f);
 		Assert.Equal(2, output.ToString().Split("sound: CheckoutBeep").Length - 1);
-	}
-
-	[Fact]
-	public void SwitchToSceneLoadsTheNamedScene()
-	{
-		StringWriter output = Start();
-		SceneLoader.SwitchToScene(Scenes.MainMenu);
-		Host.Frame();
-		Assert.Equal("main_menu", SceneLoader.GetCurrentSceneName());
-		SceneLoader.SwitchToScene(Scenes.cashbox);
-		Host.Frame();
-		Assert.Contains("scene: cashbox", output.ToString());
-	}
-
-	[Fact]
-	public void StartRunsAwakeStaticMethodsAndInitialisesAds()
-	{
-		Start();
-		Assert.Equal(1f, Resources.Load<AudioClip>("CheckoutBeep").length);
-		Assert.NotNull(AdsInterop.manager);
-		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

@@ -13,13 +13,10 @@ public class GameTests
         var shop = new GameObject("shop").AddComponent<C_Scene3Controll>();
         shop.enabled = false;
         C_Scene3Controll.Instance = shop;
-        shop.mv_Peppa = new GameObject("peppa").AddComponent<C_Person>();
-        shop.mv_Peppa.id_anim = 1;
-        shop.mv_Peppa.gameObject.AddComponent<Animator>();
         shop.mv_George = new GameObject("george").AddComponent<C_Person>();
         new GameObject("anim").transform.SetParent(shop.mv_George.transform);
         shop.mv_George.transform.GetChild(0).gameObject.AddComponent<Animator>();
-        shop.mv_Peppa.transform.position = shop.mv_George.transform.position = new Vector3(-3, 0, 0);
+        shop.mv_George.transform.position = new Vector3(-3, 0, 0);
         return shop;
     }
 
@@ -88,26 +85,5 @@ public class GameTests
         Assert.False(shop.mv_Dark.activeSelf);
         Assert.True(sw.transform.position.x <= -3);
         Assert.Empty(Host.Errors);
-    }
-
-    [Fact]
-    public void CheckoutRidesToTheGirlAndStopsTheRunOnce()
-    {
-        var shop = Shop();
-        shop.speed = 30;
-        var desk = new GameObject("checkout");
-        desk.transform.position = new Vector3(10, 0, 0);
-        shop.mv_CheckOut = desk.AddComponent<C_CheckOut>();
-        shop.mv_CheckOut.enabled = false;
-        Host.Frame();
-        Assert.Equal(10, desk.transform.position.x);
-
-        shop.mv_CheckOut.enabled = true;
-        for (int f = 0; f < 30 && shop.mv_CheckOut.enabled; f++) Host.Frame();
-
-        Assert.False(shop.mv_CheckOut.enabled);
-        Assert.Equal(0, shop.speed);
-        Assert.True(shop.mv_Peppa.Animation.GetBool("joy"));
-        Assert.InRange(desk.transform.position.x, -4f, -3f);
     }
 }

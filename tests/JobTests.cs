@@ -183,12 +183,17 @@ public class JobTests
     public void Job16_TapsOpenThePasswordWindow_1606OpensThePanel_CancelGoesToTheFirstScene()
     {
         Play("wait 1");
-        for (int i = 0; i < 8; i++) Run("click Canvas/Logo");
+        for (int i = 0; i < 7; i++) Run("click Canvas/Logo");
+        Assert.Null(Find("AccessWindow"));
+        Run("click Canvas/Logo");
         Assert.NotNull(Object.FindObjectsOfType<UnityEngine.UI.InputField>().SingleOrDefault());
         Run("type 1234");
+        Assert.NotNull(Find("AccessWindow"));
         Assert.Null(Find("HiddenInfo"));
         Run("type 1606");
+        Assert.Null(Find("AccessWindow"));
         Assert.NotNull(Find("HiddenInfo"));
+        Assert.Contains("Rating:<b>Not popular</b>", output.ToString());
 
         Play("wait 1");
         for (int i = 0; i < 8; i++) Run("click Canvas/Logo");

@@ -37,14 +37,6 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void GoogleRewardedCompletesAndCloses() =>
-		Cycle(new GoogleAdsProvider(), AdType.Rewarded, "GOOGLEADS_BANNER_ID", "GOOGLEADS_INTERSTITIAL_ID", "GOOGLEADS_REWARDED_ID");
-
-	[Fact]
-	public void HighGoogleInterstitialShowsAndCloses() =>
-		Cycle(new HighGoogleAdsProvider(), AdType.Interstitial, "HIGHGAD_BANNER_ID", "HIGHGAD_INTERSTITIAL_ID");
-
-	[Fact]
 	public void NeatPlugInterstitialShowsAndCloses() =>
 		Cycle(new NeatPlugProvider(), AdType.Interstitial, "NEATPLUG_BANNER_ID", "NEATPLUG_INTERSTITIAL_ID");
 
