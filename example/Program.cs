@@ -15,6 +15,7 @@ public static class Program
             if (args[i] == "--editor") Host.IsEditor = true;
             if (args[i] == "--lang") Application.systemLanguage = Enum.Parse<SystemLanguage>(args[++i]);
             if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[++i]));
+            if (args[i] == "--prefs") PlayerPrefs.Keep(args[++i]);
             if (args[i] == "--screen") { var wh = args[++i].Split('x'); Screen.width = int.Parse(wh[0]); Screen.height = int.Parse(wh[1]); }
         }
         Register();

@@ -1,7 +1,9 @@
-// Stand-in for the Unity engine: Application, Screen, Debug, PlayerPrefs (in memory), Resources (an in-memory
+// Stand-in for the Unity engine: Application, Screen, Debug, PlayerPrefs (in memory or a file), Resources (an in-memory
 // registry the host fills), WWW/AssetBundle (no network), immediate-mode GUI (prints what appears and goes) and attributes.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -40,12 +42,22 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> d = new Dictionary<string, object>();
+        static string file;
+        // For the host: keeps the values in that file (JSON), read now and written on every change. Without it they live in memory.
+        public static void Keep(string path)
+        {
+            file = path;
+            if (File.Exists(path))
+                foreach (var (k, v) in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(path)))
+                    d[k] = v.ValueKind == JsonValueKind.Number ? v.GetInt32() : v.GetString();
+        }
+        static void Write() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(d)); }
         public static int GetInt(string key, int defaultValue = 0) => d.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static string GetString(string key, string defaultValue = "") => d.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static void SetInt(string key, int value) => d[key] = value;
-        public static void SetString(string key, string value) => d[key] = value;
-        public static void DeleteKey(string key) => d.Remove(key);
-        public static void DeleteAll() => d.Clear();
+        public static void SetInt(string key, int value) { d[key] = value; Write(); }
+        public static void SetString(string key, string value) { d[key] = value; Write(); }
+        public static void DeleteKey(string key) { d.Remove(key); Write(); }
+        public static void DeleteAll() { d.Clear(); Write(); }
         public static void Save() { }
     }
 
