@@ -118,7 +118,7 @@ public class C_Person : MonoBehaviour {
 			}
 			else
 			{
-				Animation.SetBool ("waving", false);
+				Animation.SetInteger ("waving", 0);
 			}
 			break;
 

@@ -128,6 +128,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
 
     private int count_instance;
     private float _curSpeed;
+    private bool _wasGameOver;
     private bool isPaused = false;
     private bool firstClick = false;
 
@@ -185,6 +186,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
             _curSpeed = speed;
             speed = 0;
 
+            _wasGameOver = game_over;
             game_over = true;
 
             mv_Cassa.GetComponent<Animator> ().enabled = false;
@@ -203,10 +205,10 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
 
             isPaused = false;
             DOTween.PlayAll ();
-            if (!game_over_realy || mv_CheckOut.enabled)
+            speed = _curSpeed;
+            if (!_wasGameOver && (!game_over_realy || mv_CheckOut.enabled))
             {
                 StartCoroutine ("f_RandomEvent");
-                speed = _curSpeed;
                 game_over = false;
             }
 
@@ -309,8 +311,8 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
                 {
                     if (hit.collider.CompareTag ("girya"))
                     {
-                        StartCoroutine ("f_PeppaJumpDown");
                         f_HippoGoDown (hit.collider.gameObject);
+                        StartCoroutine ("f_PeppaJumpDown");
                     }
                     if (hit.collider.CompareTag ("item"))
                     {
@@ -533,6 +535,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
         for (int i = 0; i < mv_List.transform.childCount; i++)
         {
             Transform item = mv_List.transform.GetChild (i).transform.GetChild (0);
+            int index = i;
             item.parent = mv_CheckOut.transform.GetChild (1);
             if (item.gameObject.GetComponent<SpriteRenderer> ().sprite.bounds.center.y < -0.5f)
             {
@@ -560,7 +563,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
                                        item.DOLocalMove (Vector3.zero, 1f)
                                        .OnComplete (() =>
                                         {
-                                           item = mv_List.transform.GetChild (i + 1).transform.GetChild (0);
+                                           item = mv_List.transform.GetChild (index + 1).transform.GetChild (0);
                                            item.parent = mv_CheckOut.transform.GetChild (1);
                                        });
                                    });

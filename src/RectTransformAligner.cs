@@ -53,24 +53,27 @@ public class RectTransformAligner : MonoBehaviour
 	void UpdatePanel()
 	{
 		Vector2 offset = Vector2.zero;
-		if (Current_aspect > aspect)
+		float needed_aspect = Mathf.Abs(aspect);
+		if (Current_aspect > needed_aspect)
 		{
 			Rect r = Rt.rect;
 			if (Screen_width > Screen_height)
 			{
 
 				float new_w = r.height * Current_aspect;
-				float new_w_needed = r.height * aspect;
+				float new_w_needed = r.height * needed_aspect;
 				offset = new Vector2((new_w - new_w_needed) / 2, 0);
 			}
 			else
 			{
 				float new_h = r.width * Current_aspect;
-				float new_h_needed = r.width * aspect;
+				float new_h_needed = r.width * needed_aspect;
 				offset = new Vector2(0, (new_h - new_h_needed) / 2);
 			}
 		}
 		Rt.sizeDelta = offset;
+		if (aspect < 0)
+			Rt.anchoredPosition = offset / -2;
 	}
 
 	void OnRectTransformDimensionsChange()

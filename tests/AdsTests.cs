@@ -104,6 +104,8 @@ public class AdsTests
 		Assert.True(ShowRewarded());
 		MobileAds.CloseAd();
 		Assert.Equal("fail", result);
+		AdsInterop.OnAdsEnabled(false); // ads turned off: no banner is left to show
+		Assert.False(AdsInterop.manager.IsAdLoaded(AdNetwork.AdsHigh, AdType.Banner));
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -146,7 +147,15 @@ public class JobTests
         Assert.Equal(0, ((RectTransform)Find("Canvas/Menu/Buttons").transform).sizeDelta.x);
         width = 1620;
         Play("wait 1");
-        Assert.Equal(23.61f, ((RectTransform)Find("Canvas/Menu/Buttons").transform).sizeDelta.x, 2);
+        var panel = (RectTransform)Find("Canvas/Menu/Buttons").transform;
+        Assert.Equal(23.61f, panel.sizeDelta.x, 2);
+        // A negative aspect widens the panel as designed (100 x 100) by as much, to the left only.
+        panel.sizeDelta = new Vector2(100, 100);
+        var aligner = typeof(RectTransformAligner);
+        aligner.GetField("aspect", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel.GetComponent<RectTransformAligner>(), -16 / 9f);
+        aligner.GetMethod("UpdatePanel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel.GetComponent<RectTransformAligner>(), null);
+        Assert.Equal(23.61f, panel.sizeDelta.x, 2);
+        Assert.Equal(-11.81f, panel.anchoredPosition.x, 2);
     }
 
     [Fact]

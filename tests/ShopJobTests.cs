@@ -93,11 +93,15 @@ public class ShopJobTests
         Program.Run("wait 80");
         Assert.DoesNotContain("shop_music_last", output.ToString());
         Assert.True(C_Scene3Controll.Instance.isPodskazka);
-        Program.Run("wait 60");
+        for (int i = 0; i < 200 && !output.ToString().Contains("closing now"); i++) Program.Run("wait 0.5");
+        Program.Run("press Pause"); // a pause while the shop closes does not start the run again
+        Program.Run("press Resume");
+        Program.Run("wait 16");
         var text = output.ToString();
         Assert.Contains("sound: shop_music_last", text);
         var closed = text.IndexOf("sound: dp - This shop is closing now");
         Assert.True(closed > 0 && text.IndexOf("scene: ride_from_shop") > closed);
+        Assert.Equal(closed, text.LastIndexOf("sound: dp - This shop is closing now"));
         Assert.Contains("scene: shop_inside", text.Substring(text.IndexOf("scene: ride_from_shop")));
         Assert.False(C_Scene3Controll._win);
     }

@@ -296,7 +296,7 @@ namespace OBTAVEL {
     public string GetCurrentError(AdType type) {
       string empty = string.Empty;
       this.currentLoadedErrors.TryGetValue(type, out empty);
-      return empty;
+      return empty ?? string.Empty;
     }
 
     /// <summary>

@@ -137,19 +137,19 @@ namespace OBTAVEL.ADS {
 			NextFrameCall.SavePrefs();
 		}
 
-		public static void ReadFromString(this float target, string val) {
+		public static void ReadFromString(this ref float target, string val) {
 			if (float.TryParse(val, out var num)) {
 				target = num;
 			}
 		}
 
-		public static void ReadFromString(this bool target, string val) {
+		public static void ReadFromString(this ref bool target, string val) {
 			if (!string.IsNullOrEmpty(val) && bool.TryParse(val, out var boolean)) {
 				target = boolean;
 			}
 		}
 
-		public static void ReadFromString(this int target, string val) {
+		public static void ReadFromString(this ref int target, string val) {
 			if (!string.IsNullOrEmpty(val) && int.TryParse(val, out var num)) {
 				target = num;
 			}

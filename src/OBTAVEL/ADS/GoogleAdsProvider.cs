@@ -332,7 +332,7 @@ namespace OBTAVEL.ADS
 		{
 			string ret = string.Empty;
 			currentLoadedErrors.TryGetValue(type, out ret);
-			return ret;
+			return ret ?? string.Empty;
 		}
 	
 	#region Banner
@@ -459,6 +459,7 @@ namespace OBTAVEL.ADS
 				{
 					LogMessage("Banner destroy fail", true);
 				}
+				bannerView = null;
 			}
 		}
 	
@@ -561,6 +562,7 @@ namespace OBTAVEL.ADS
 			if (interstitial != null)
 			{
 				interstitial.Destroy();
+				interstitial = null;
 			}
 		}
 	

@@ -72,7 +72,7 @@ namespace OBTAVEL.ADS.TargetAd
     {
       string empty = string.Empty;
       this.currentLoadedErrors.TryGetValue(type, out empty);
-      return empty;
+      return empty ?? string.Empty;
     }
 
     public string GetMediationAdapterClassName(AdType type)
