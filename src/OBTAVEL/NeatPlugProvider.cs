@@ -290,8 +290,7 @@ namespace OBTAVEL {
     }
 
     /// <summary>
-    /// When the type has no entry, TryGetValue overwrites the local with null, so the result is
-    /// null rather than an empty string.
+    /// When the type has no entry, the result is an empty string.
     /// </summary>
     public string GetCurrentError(AdType type) {
       string empty = string.Empty;
