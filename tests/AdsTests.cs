@@ -104,8 +104,12 @@ public class AdsTests
 		Assert.True(ShowRewarded());
 		MobileAds.CloseAd();
 		Assert.Equal("fail", result);
-		AdsInterop.OnAdsEnabled(false); // ads turned off: no banner is left to show
+		ManagerGoogle.RefreshSmallBanner(AdPosition.BOTTOM_RIGHT, AdSize.IAB_fullsize_banner_468x60); // a new size reloads the banner
+		AdsInterop.OnAdsEnabled(false); // ads turned off while it loads: no banner is left to show
 		Assert.False(AdsInterop.manager.IsAdLoaded(AdNetwork.AdsHigh, AdType.Banner));
+		AdsInterop.OnAdsEnabled(true); // and on again: it loads once more
+		Host.Wait(0.5f);
+		Assert.True(AdsInterop.manager.IsAdLoaded(AdNetwork.AdsHigh, AdType.Banner));
 		Assert.Empty(Host.Errors);
 	}
 }

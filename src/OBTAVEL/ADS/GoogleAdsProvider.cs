@@ -460,6 +460,7 @@ namespace OBTAVEL.ADS
 					LogMessage("Banner destroy fail", true);
 				}
 				bannerView = null;
+				banner_loading = false;
 			}
 		}
 	
@@ -563,6 +564,7 @@ namespace OBTAVEL.ADS
 			{
 				interstitial.Destroy();
 				interstitial = null;
+				interstitial_loading = false;
 			}
 		}
 	
