@@ -31,7 +31,7 @@ public class C_Clock : MonoBehaviour {
 	
 	private void Update() {
 
-		if (!_stop && !_attention && (Time.time - C_Scene3Controll.Instance.mv_start_game_time) > (C_Scene3Controll.Instance.mv_gametime - _attention_time)) {
+		if (!_stop && !_attention && !C_Scene3Controll.Instance.isPaused && (Time.time - C_Scene3Controll.Instance.mv_start_game_time) > (C_Scene3Controll.Instance.mv_gametime - _attention_time)) {
 			mainAudioSource.Stop();
 			mainAudioSource = AudioControllerBase.Play(ml_clips[1]).Volume(0.5f).Loop(true).Start();
 
@@ -59,6 +59,8 @@ public class C_Clock : MonoBehaviour {
 			tempTransform.localEulerAngles -= new Vector3(0f,0f,step); 
 			tempImage.fillAmount += step2;
 			yield return new WaitForSeconds (1f);
+			while (C_Scene3Controll.Instance.isPaused)
+				yield return new WaitForEndOfFrame ();
 		}
 	}
 

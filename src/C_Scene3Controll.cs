@@ -129,7 +129,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
     private int count_instance;
     private float _curSpeed;
     private bool _wasGameOver;
-    private bool isPaused = false;
+    public bool isPaused { get; private set; }
     private bool firstClick = false;
 
     private bool check_podskazka = false;//Чекаем нужна ли подсказка
@@ -177,6 +177,8 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
     //Пауза
     public void f_Pause (bool active)
     {
+        if (active == isPaused)
+            return;
         if (active)
         {
             time = Time.time;

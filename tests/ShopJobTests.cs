@@ -46,12 +46,16 @@ public class ShopJobTests
         var bars = shop.mv_MoveGmo.transform.GetChild(2);
         float x = bars.position.x;
         Program.Run("press Pause");
-        Program.Run("wait 1");
+        Program.Run("press Pause"); // a second tap changes nothing
+        Program.Run("wait 100");
         Assert.Equal((0f, x), (shop.speed, bars.position.x));
         Program.Run("press Resume");
         Program.Run("wait 1");
         Assert.Equal(4, shop.speed);
         Assert.True(bars.position.x < x);
+        // the clock stood still while paused
+        Assert.True(shop.mv_Clock.transform.GetChild(1).GetComponent<UnityEngine.UI.Image>().fillAmount < 0.2f);
+        Assert.DoesNotContain("shop_music_last", output.ToString());
 
         Tap(Item(C_Enums.typeItems.boots, true));
         Program.Run("wait 1");
