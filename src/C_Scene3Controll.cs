@@ -440,6 +440,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
             {
                 stop_event = true;
                 StopCoroutine ("f_RandomEvent");
+                StopCoroutine ("f_End");
                 f_sound.Stop ();
                 CancelInvoke ("IncreasePercentItemRepeat");
                 mv_CheckOut.enabled = true;
