@@ -1709,7 +1709,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
 
     void f_DressPerson (GameObject item)
     {
-        int num = 0;
+        int equipSlot = 0;
         C_StoreItem store_obj = item.GetComponent<C_StoreItem> ();
         switch (item.GetComponent<C_StoreItem> ().body_part)
         {
@@ -1721,7 +1721,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
             mv_head.GetComponent<SpriteRenderer> ().sprite = item.GetComponent<SpriteRenderer> ().sprite;
             mv_head.transform.localPosition = ml_OnPeppaPositionItem [store_obj.mv_number_suit - 1].mp_head;
             mv_head.transform.localScale = ml_OnPeppaPositionItem [store_obj.mv_number_suit - 1].ms_head;
-            num = 0;
+            equipSlot = 0;
             ml_need_obj [0] = store_obj.need;
 
             break;
@@ -1743,7 +1743,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
                 mv_body.transform.parent.GetComponent<SpriteRenderer> ().enabled = false;
             }
 
-            num = 1;
+            equipSlot = 1;
             ml_need_obj [1] = store_obj.need;
 
             break;
@@ -1759,7 +1759,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
             }
 
 
-            num = 3;
+            equipSlot = 3;
             ml_need_obj [2] = store_obj.need;
             break;
             case C_Enums.typeItems.hand:
@@ -1772,25 +1772,25 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
             mv_thing.transform.localScale = ml_OnPeppaPositionItem [store_obj.mv_number_suit - 1].ms_thing;
             mv_thing.transform.localEulerAngles = new Vector3 (mv_thing.transform.eulerAngles.x, mv_thing.transform.eulerAngles.y, ml_OnPeppaPositionItem [store_obj.mv_number_suit - 1].mr_z);
 
-            num = 2;
+            equipSlot = 2;
             ml_need_obj [3] = store_obj.need;
             break;
             default:
-            num = -5;
+            equipSlot = -5;
             break;
         }
-        if (num > -1)
+        if (equipSlot > -1)
         {
             if (store_obj.need)
             {
                 f_ActiveSoundGood ();
                 AudioController.PlaySound ("GoodHitsTheTrolley", StreamGroup.FX, 0.55f, false);
-                equipContainer.GetChild (num).DOPunchScale (new Vector3 (1.3f, 1.3f, 1), 0.5f, 2);
-                equipContainer.GetChild (num).GetChild (0).gameObject.SetActive (true);
+                equipContainer.GetChild (equipSlot).DOPunchScale (new Vector3 (1.3f, 1.3f, 1), 0.5f, 2);
+                equipContainer.GetChild (equipSlot).GetChild (0).gameObject.SetActive (true);
             }
             else
             {
-                equipContainer.GetChild (num).GetChild (0).gameObject.SetActive (false);
+                equipContainer.GetChild (equipSlot).GetChild (0).gameObject.SetActive (false);
             }
         }
 
