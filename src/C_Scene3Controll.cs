@@ -974,9 +974,9 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
         }
     }
 
-    void f_SetBodyPart (GameObject gmo, string num)
+    void f_SetBodyPart (GameObject gmo, string part)
     {
-        switch (int.Parse (num))
+        switch (int.Parse (part))
         {
             case 1:
             gmo.GetComponent<C_StoreItem> ().typePos = C_Enums.typePos.top;
@@ -1093,8 +1093,8 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
                 yield return null;
                 string str = ml_Top1Half [Random.Range (0, ml_Top1Half.Count)].name;
                 string[] split = f_Parse (str);
-                int num = int.Parse (split [2]);
-                isAll = ml_need_obj [num - 1];
+                int part = int.Parse (split [2]);
+                isAll = ml_need_obj [part - 1];
                 float frec = Random.Range (0f, 1f);
                 if (count_instance > 15 && frec < mv_frequency_need_items)
                 {
@@ -1196,8 +1196,8 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
             int columns2 = gmo.transform.GetChild (0).transform.GetChild (0).childCount;
             string str2 = ml_Top2Half [Random.Range (0, ml_Top2Half.Count)].name;
             string[] split2 = f_Parse (str2);
-            int num2 = int.Parse (split2 [2]);
-            isAll = ml_need_obj [num2 - 1];
+            int part2 = int.Parse (split2 [2]);
+            isAll = ml_need_obj [part2 - 1];
 
             float frec2 = Random.Range (0f, 1f);
             if (count_instance > 15 && frec2 < mv_frequency_need_items)
@@ -1319,8 +1319,8 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
             int layer = -15;
             string str3 = ml_Top3Half [Random.Range (0, ml_Top3Half.Count)].name;
             string[] split3 = f_Parse (str3);
-            int num3 = int.Parse (split3 [2]);
-            isAll = ml_need_obj [num3 - 1];
+            int part3 = int.Parse (split3 [2]);
+            isAll = ml_need_obj [part3 - 1];
             yield return null;
             float frec3 = Random.Range (0f, 1f);
 
@@ -1425,8 +1425,8 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
                 layer4 = -13;
                 string str4 = ml_Top4Half [Random.Range (0, ml_Top4Half.Count)].name;
                 string[] split4 = f_Parse (str4);
-                int num4 = int.Parse (split4 [2]);
-                isAll = ml_need_obj [num4 - 1];
+                int part4 = int.Parse (split4 [2]);
+                isAll = ml_need_obj [part4 - 1];
                 yield return null;
                 float frec4 = Random.Range (0f, 1f);
                 if (count_instance > 15 && frec4 < mv_frequency_need_items)
@@ -1519,8 +1519,8 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
                 string str5 = ml_Top5Half [Random.Range (0, ml_Top5Half.Count)].name;
                 yield return null;
                 string[] split5 = f_Parse (str5);
-                int num5 = int.Parse (split5 [2]);
-                isAll = ml_need_obj [num5 - 1];
+                int part5 = int.Parse (split5 [2]);
+                isAll = ml_need_obj [part5 - 1];
 
                 float frec5 = Random.Range (0f, 1f);
 
