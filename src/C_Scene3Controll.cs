@@ -702,12 +702,12 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
         can_exchange_bottom = true;
 
         //Создание и заполнения верхней полки. По особенным комплектам.
-        int num = Random.Range (0, ml_TopBars.Count);
+        int firstBar = Random.Range (0, ml_TopBars.Count);
 
-        gmo_top = Instantiate (ml_TopBars [num]);
+        gmo_top = Instantiate (ml_TopBars [firstBar]);
 
         gmo_top.transform.parent = mv_TopBar.transform;
-        gmo_top.transform.localPosition = new Vector3 (mv_top_start_x, ml_TopBars [num].transform.position.y, gmo_top.transform.position.z);
+        gmo_top.transform.localPosition = new Vector3 (mv_top_start_x, ml_TopBars [firstBar].transform.position.y, gmo_top.transform.position.z);
         ml_PoolTopBar.Add (gmo_top);
 
         //Запуск метода (ожидание) заполнения вехней полки согл. ситуации
@@ -1009,16 +1009,16 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
     {
         count_instance ++;
 
-        int i = Random.Range (1, 41);
+        int suit = Random.Range (1, 41);
         float frec = Random.Range (0f, 1f);
 
         if (count_instance > 15 && frec < mv_frequency_need_items)
         {
-            i = mv_need_suit;
+            suit = mv_need_suit;
         }
         else
         {
-            i = Random.Range (1, ml_BottomHalf.Count + 1);
+            suit = Random.Range (1, ml_BottomHalf.Count + 1);
         }
 
         Transform temp_transform = gmo.transform.GetChild (0).GetChild (0);
@@ -1050,7 +1050,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
             item.transform.localScale = Vector3.one;
 
 
-            Sprite spriteItem = f_FindSprite (i + "_2");
+            Sprite spriteItem = f_FindSprite (suit + "_2");
             item.GetComponent<SpriteRenderer> ().sprite =  spriteItem ;
             item.transform.GetChild (0).GetComponent<SpriteRenderer> ().sprite = spriteItem;
 
@@ -1061,8 +1061,8 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
             item.transform.GetChild (0).GetComponent<SpriteRenderer> ().sortingOrder = 6;
             BoxCollider2D box = item.gameObject.AddComponent<BoxCollider2D> ();
             box.size = box.size * 1.5f;
-            item.mv_number_suit = i;
-            if (i == mv_need_suit)
+            item.mv_number_suit = suit;
+            if (suit == mv_need_suit)
             {
                 item.need = true;
             }
