@@ -168,10 +168,10 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
     }
 
     //Метод для генерации списков с половинными комплектами
-    public void f_GenerateLists (List<Sprite> l1, out List<Sprite> l2)
+    public void f_GenerateLists (List<Sprite> items, out List<Sprite> half)
     {
-        l2 = Utils.Shuffle (l1, true);
-        l2.RemoveRange (0, l1.Count / 2);
+        half = Utils.Shuffle (items, true);
+        half.RemoveRange (0, items.Count / 2);
     }
 
     //Пауза
