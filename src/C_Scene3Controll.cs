@@ -1000,8 +1000,7 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
     //Метод parse для разделения спрайтов по комплектам
     public string[] f_Parse (string name)
     {
-        string[] split = name.Split ('_');
-        return split;
+        return name.Split ('_');
     }
 
     //Заполнение нижней полки
