@@ -1809,8 +1809,8 @@ public class C_Scene3Controll : MonoBehaviour, IExternalLinkView
     {
         if (!stop_event)
         {
-            float time = Random.Range (5, 16);
-            yield return new WaitForSeconds (time);
+            float delay = Random.Range (5, 16);
+            yield return new WaitForSeconds (delay);
             int rand = Random.Range (0, 2);
             switch (rand)
             {
