@@ -10,7 +10,7 @@ namespace DG.Tweening
     public static bool IsSameOrSubclassOf(this Type t, Type tBase)
     {
       if (!t.IsSubclassOf(tBase))
-        return (object) t == (object) tBase;
+        return t == tBase;
       return true;
     }
   }
