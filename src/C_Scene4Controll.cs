@@ -34,8 +34,8 @@ public class C_Scene4Controll : MonoBehaviour
             bg.GetComponent<SpriteRenderer>().sprite = ml_Background[3];
             if (!C_AudioController.notAllowedLang.Contains(C_AudioController._local))
             {
-                float tt = (float)OBTAVEL.AudioController.PlaySound("dp - Hippo Dad went with Pepa and Jee to buy carnival costumes", OBTAVEL.StreamGroup.FX);
-                yield return new WaitForSeconds(tt / 2);
+                float duration = OBTAVEL.AudioController.PlaySound("dp - Hippo Dad went with Pepa and Jee to buy carnival costumes", OBTAVEL.StreamGroup.FX);
+                yield return new WaitForSeconds(duration / 2);
             }
             _car.enabled = true;
             C_AudioController.f_Sound(ml_clip[0], sound);
