@@ -31,8 +31,8 @@ public class InpImage : MonoBehaviour {
 
 	public void f_Move() {
 		
-		Ray temp = Camera.main.ScreenPointToRay (Input.mousePosition);
-		transform.position = Vector3.Lerp(transform.position, new Vector3(temp.origin.x, temp.origin.y, transform.position.z), Time.deltaTime * 10);
+		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
+		transform.position = Vector3.Lerp(transform.position, new Vector3(ray.origin.x, ray.origin.y, transform.position.z), Time.deltaTime * 10);
 
 	}
 
