@@ -47,17 +47,17 @@ public class C_Clock : MonoBehaviour {
 
 	public IEnumerator f_Rotate() {
 
-		float step = 360f / (C_Scene3Controll.Instance.mv_gametime); 
-		float step2 = 1f / C_Scene3Controll.Instance.mv_gametime ;
+		float angleStep = 360f / (C_Scene3Controll.Instance.mv_gametime); 
+		float fillStep = 1f / C_Scene3Controll.Instance.mv_gametime ;
 
 		
-		Image tempImage = transform.GetChild (1).GetComponent<Image> ();
-		Transform tempTransform = transform.GetChild (2);
+		Image fill = transform.GetChild (1).GetComponent<Image> ();
+		Transform hand = transform.GetChild (2);
 
-		while (!_stop && tempImage.fillAmount < 1) {
+		while (!_stop && fill.fillAmount < 1) {
 			
-			tempTransform.localEulerAngles -= new Vector3(0f,0f,step); 
-			tempImage.fillAmount += step2;
+			hand.localEulerAngles -= new Vector3(0f,0f,angleStep); 
+			fill.fillAmount += fillStep;
 			yield return new WaitForSeconds (1f);
 			while (C_Scene3Controll.Instance.isPaused)
 				yield return new WaitForEndOfFrame ();
