@@ -306,8 +306,7 @@ public class C_PatternClose : MonoBehaviour
 
     public string[] f_Parse(string name)
     {
-        string[] info = name.Split('_');
-        return info;
+        return name.Split('_');
     }
 }
 
