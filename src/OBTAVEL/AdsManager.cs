@@ -22,9 +22,9 @@ namespace OBTAVEL
 		///<summary>Mediation class name of last shown rewarded</summary>
 		static string last_rewarded_adapter;
 		///<summary>Network of last shown interstitial</summary>
-		static AdNetwork last_inter_network = (AdNetwork)255;
+		static AdNetwork last_inter_network = AdNetwork.None;
 		///<summary>Network of last shown rewarded</summary>
-		static AdNetwork last_rewarded_network = (AdNetwork)255;
+		static AdNetwork last_rewarded_network = AdNetwork.None;
 		public static Action<string> OnMessageLogged;
 
 		static List<IAdProvider> ad_providers = new List<IAdProvider>();
@@ -349,7 +349,7 @@ namespace OBTAVEL
 				case AdType.Interstitial: 	return last_inter_network;
 				case AdType.Rewarded: 		return last_rewarded_network;
 			}
-			return (AdNetwork)255;
+			return AdNetwork.None;
 		}
 
 		#endregion
