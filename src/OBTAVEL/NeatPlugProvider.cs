@@ -164,17 +164,17 @@ namespace OBTAVEL {
     /// </summary>
     public void Init(bool ads_enabled, bool children_tagged, bool for_families, bool non_personalized, object settings) {
       this.agent = UnityEngine.Object.FindObjectOfType<AdmobAdAgent>();
-      if ((UnityEngine.Object) this.agent == (UnityEngine.Object) null) {
+      if (this.agent == null) {
         this.LogMessage("AdmobAdAgent not found - creating new instance");
-        GameObject target = new GameObject();
-        UnityEngine.Object.DontDestroyOnLoad((UnityEngine.Object) target);
-        this.agent = target.AddComponent<AdmobAdAgent>();
+        GameObject agent_object = new GameObject();
+        UnityEngine.Object.DontDestroyOnLoad(agent_object);
+        this.agent = agent_object.AddComponent<AdmobAdAgent>();
       }
       this.non_personalized = non_personalized;
       this.is_designed_for_families = for_families;
       this.tagged_for_children = children_tagged;
       this.ads_enabled = ads_enabled;
-      this.LogMessage(string.Format("Initializing with ads_enabled={0}, tagged_for_children={1}, is_designed_for_families={2}, non_personalized={3}", (object) this.ads_enabled, (object) this.tagged_for_children, (object) this.is_designed_for_families, (object) non_personalized));
+      this.LogMessage(string.Format("Initializing with ads_enabled={0}, tagged_for_children={1}, is_designed_for_families={2}, non_personalized={3}", this.ads_enabled, this.tagged_for_children, this.is_designed_for_families, non_personalized));
       // The agent events are static, so each Init call attaches another set of handlers until
       // UnsubscribeListeners removes them.
       this.SubscribeListeners();
@@ -191,11 +191,11 @@ namespace OBTAVEL {
     /// present; otherwise the method returns without logging.
     /// </summary>
     protected void InitAdMob(object settings) {
-      Dictionary<string, string> dictionary = settings as Dictionary<string, string>;
-      this.LogMessage("Processing params: " + Utils.ConvertToString<string, string>(dictionary));
+      Dictionary<string, string> ids = settings as Dictionary<string, string>;
+      this.LogMessage("Processing params: " + Utils.ConvertToString(ids));
       string banner_id;
       string interstitial_id;
-      if (dictionary == null || !dictionary.TryGetValue(this.banner_param, out banner_id) || !dictionary.TryGetValue(this.interstitial_param, out interstitial_id))
+      if (ids == null || !ids.TryGetValue(this.banner_param, out banner_id) || !ids.TryGetValue(this.interstitial_param, out interstitial_id))
         return;
       AdmobAd.Instance().Init(banner_id, interstitial_id);
       this.is_initialised = true;
@@ -293,9 +293,9 @@ namespace OBTAVEL {
     /// When the type has no entry, the result is an empty string.
     /// </summary>
     public string GetCurrentError(AdType type) {
-      string empty = string.Empty;
-      this.currentLoadedErrors.TryGetValue(type, out empty);
-      return empty ?? string.Empty;
+      string error = string.Empty;
+      this.currentLoadedErrors.TryGetValue(type, out error);
+      return error ?? string.Empty;
     }
 
     /// <summary>
@@ -411,12 +411,12 @@ namespace OBTAVEL {
     /// at t=15.
     /// </summary>
     protected void BannerReadyChanged(bool ready) {
-      bool banner_ready = this.banner_ready;
+      bool last_ready = this.banner_ready;
       this.banner_ready = ready;
       this.banner_loading = false;
       if (!this.banner_ready) {
         DelayedCallHandler.StopDelayedCall(this.delayed_load_banner);
-        if (banner_ready || this.CanRequestAd(this.last_banner_request))
+        if (last_ready || this.CanRequestAd(this.last_banner_request))
           this.LoadBanner();
         else
           this.delayed_load_banner = DelayedCallHandler.DelayedCall(new Action(this.LoadBanner), this.request_interval, true);
@@ -442,7 +442,7 @@ namespace OBTAVEL {
       this.interstitial_loading = true;
       this.last_interstitial_request = Time.time;
       AdmobAd.TagForChildrenDirectedTreatment tagging = (AdmobAd.TagForChildrenDirectedTreatment) (this.tagged_for_children ? 1 : 0);
-      Dictionary<string, string> extras = !this.is_designed_for_families ? (Dictionary<string, string>) null : new Dictionary<string, string>() {
+      Dictionary<string, string> extras = !this.is_designed_for_families ? null : new Dictionary<string, string>() {
         {
           "is_designed_for_families",
           "true"
@@ -469,12 +469,12 @@ namespace OBTAVEL {
     /// so its replacement is requested immediately. Only OnInterstitialEvent is raised.
     /// </summary>
     protected void InterstitialReadyChanged(bool ready) {
-      bool interstitial_ready = this.interstitial_ready;
+      bool last_ready = this.interstitial_ready;
       this.interstitial_loading = false;
       this.interstitial_ready = ready;
       if (!ready) {
         DelayedCallHandler.StopDelayedCall(this.delayed_load_interstitial);
-        if (interstitial_ready || this.CanRequestAd(this.last_interstitial_request))
+        if (last_ready || this.CanRequestAd(this.last_interstitial_request))
           this.LoadInterstitial();
         else
           this.delayed_load_interstitial = DelayedCallHandler.DelayedCall(new Action(this.LoadInterstitial), this.request_interval, true);
@@ -505,7 +505,7 @@ namespace OBTAVEL {
     /// </summary>
     private void OnReceiveAd() {
       this.LogMessage("OnReceiveAd() Fired.");
-      NextFrameCall.Add((Action) (() => this.BannerReadyChanged(true)));
+      NextFrameCall.Add(() => this.BannerReadyChanged(true));
       this.currentLoadedErrors.Remove(AdType.Banner);
     }
 
@@ -514,7 +514,7 @@ namespace OBTAVEL {
     /// </summary>
     private void OnFailedToReceiveAd(string error) {
       this.LogMessage("OnFailedToReceiveAd() Fired. Error: " + error, true);
-      NextFrameCall.Add((Action) (() => this.BannerReadyChanged(false)));
+      NextFrameCall.Add(() => this.BannerReadyChanged(false));
       this.currentLoadedErrors[AdType.Banner] = error;
     }
 
@@ -532,13 +532,13 @@ namespace OBTAVEL {
 
     private void OnReceiveAdInterstitial() {
       this.LogMessage("OnReceiveAdInterstitial() Fired.");
-      NextFrameCall.Add((Action) (() => this.InterstitialReadyChanged(true)));
+      NextFrameCall.Add(() => this.InterstitialReadyChanged(true));
       this.currentLoadedErrors.Remove(AdType.Interstitial);
     }
 
     private void OnFailedToReceiveAdInterstitial(string error) {
       this.LogMessage("OnFailedToReceiveAdInterstitial() Fired. Error: " + error, true);
-      NextFrameCall.Add((Action) (() => this.InterstitialReadyChanged(false)));
+      NextFrameCall.Add(() => this.InterstitialReadyChanged(false));
       this.currentLoadedErrors[AdType.Interstitial] = error;
     }
 
@@ -554,7 +554,7 @@ namespace OBTAVEL {
     private void OnDismissScreenInterstitial() {
       this.LogMessage("OnDismissScreenInterstitial() Fired.");
       this.InterstitialClosed();
-      NextFrameCall.Add((Action) (() => this.InterstitialReadyChanged(false)));
+      NextFrameCall.Add(() => this.InterstitialReadyChanged(false));
     }
 
     private void OnLeaveApplicationInterstitial() {
