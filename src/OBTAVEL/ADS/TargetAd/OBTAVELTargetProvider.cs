@@ -70,9 +70,9 @@ namespace OBTAVEL.ADS.TargetAd
 
     public string GetCurrentError(AdType type)
     {
-      string empty = string.Empty;
-      this.currentLoadedErrors.TryGetValue(type, out empty);
-      return empty ?? string.Empty;
+      string error = string.Empty;
+      this.currentLoadedErrors.TryGetValue(type, out error);
+      return error ?? string.Empty;
     }
 
     public string GetMediationAdapterClassName(AdType type)
@@ -163,12 +163,12 @@ namespace OBTAVEL.ADS.TargetAd
     {
       // An error_code of -1 counts as success; any other code is stored as its decimal string for
       // GetCurrentError.
-      bool flag = error_code == -1;
-      if (flag)
+      bool loaded = error_code == -1;
+      if (loaded)
         this.currentLoadedErrors.Remove(AdType.Interstitial);
       else
         this.currentLoadedErrors[AdType.Interstitial] = error_code.ToString();
-      this.InterstitialReadyChanged(flag);
+      this.InterstitialReadyChanged(loaded);
     }
 
     void OBTAVEL.ADS.TargetAd.Unity.IInterstitialProvider.OnShown()
@@ -217,12 +217,12 @@ namespace OBTAVEL.ADS.TargetAd
 
     void OBTAVEL.ADS.TargetAd.Unity.IRewardedProvider.OnLoaded(int error_code)
     {
-      bool flag = error_code == -1;
-      if (flag)
+      bool loaded = error_code == -1;
+      if (loaded)
         this.currentLoadedErrors.Remove(AdType.Rewarded);
       else
         this.currentLoadedErrors[AdType.Rewarded] = error_code.ToString();
-      this.RewardedReadyChanged(flag);
+      this.RewardedReadyChanged(loaded);
     }
 
     void OBTAVEL.ADS.TargetAd.Unity.IRewardedProvider.OnShown()
@@ -247,10 +247,10 @@ namespace OBTAVEL.ADS.TargetAd
     /// </summary>
     void OBTAVEL.ADS.TargetAd.Unity.IRewardedProvider.OnCompleted()
     {
-      Action adsRewardedCompleted = this.OnRewardedCompleted;
-      if (adsRewardedCompleted == null)
+      Action rewardedCompleted = this.OnRewardedCompleted;
+      if (rewardedCompleted == null)
         return;
-      adsRewardedCompleted();
+      rewardedCompleted();
     }
 
     void OBTAVEL.ADS.TargetAd.Unity.IRewardedProvider.OnClicked()
