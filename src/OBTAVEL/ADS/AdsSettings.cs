@@ -138,20 +138,20 @@ namespace OBTAVEL.ADS {
 		}
 
 		public static void ReadFromString(this ref float target, string val) {
-			if (float.TryParse(val, out var num)) {
-				target = num;
+			if (float.TryParse(val, out var parsed)) {
+				target = parsed;
 			}
 		}
 
 		public static void ReadFromString(this ref bool target, string val) {
-			if (!string.IsNullOrEmpty(val) && bool.TryParse(val, out var boolean)) {
-				target = boolean;
+			if (!string.IsNullOrEmpty(val) && bool.TryParse(val, out var parsed)) {
+				target = parsed;
 			}
 		}
 
 		public static void ReadFromString(this ref int target, string val) {
-			if (!string.IsNullOrEmpty(val) && int.TryParse(val, out var num)) {
-				target = num;
+			if (!string.IsNullOrEmpty(val) && int.TryParse(val, out var parsed)) {
+				target = parsed;
 			}
 		}
 		#endregion
