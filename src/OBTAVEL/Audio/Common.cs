@@ -18,7 +18,7 @@ namespace OBTAVEL.Audio
     {
       // The group's own mute flag is not read: music-like groups report the MUSIC group's mute
       // state and all others the FX group's.
-      return OBTAVEL.Audio.Common.IsMusicLikeGroup(group) ? AudioController.GetGroup(StreamGroup.MUSIC).IsMuted() : AudioController.GetGroup(StreamGroup.FX).IsMuted();
+      return IsMusicLikeGroup(group) ? AudioController.GetGroup(StreamGroup.MUSIC).IsMuted() : AudioController.GetGroup(StreamGroup.FX).IsMuted();
     }
 
     [Obsolete("Use AudioController.GetGroup().Volume instead", false)]
