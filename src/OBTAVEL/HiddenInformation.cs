@@ -256,7 +256,7 @@ namespace OBTAVEL
 
             private void CallNotification () {
                 NativeNotifications.Builder builder = new NativeNotifications.Builder ("Test Title", "Test message");
-                builder.DelaySeconds (10).OpenIntent ("NotificationPushAds").StyleType ((int)OBTAVELSettings.settings.popul_notify_style).Background (OBTAVELSettings.settings.popul_notify_background_res);
+                builder.DelaySeconds (10).OpenIntent ("NotificationPushAds").StyleType (OBTAVELSettings.settings.popul_notify_style).Background (OBTAVELSettings.settings.popul_notify_background_res);
                 builder.Build ();
 
                 Application.Quit ();
