@@ -4,8 +4,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-7, 12, 13 and the hidden panel's entry, from the start, through the example's scenes and commands.
-public class JobTests
+// From the start, through the example's scenes and commands: the startup, the main menu, the cut-scenes, the menu's aligner, the sound toggles and the hidden panel's entry.
+public class MenuAndCutSceneTests
 {
     StringWriter output;
     SystemLanguage language = SystemLanguage.English;
@@ -39,7 +39,7 @@ public class JobTests
     static GameObject Find(string path) => GameObject.Find(path);
 
     [Fact]
-    public void Job1_StartupOpensTheMenuAfterHalfASecond_RestartRetries_ExitQuits()
+    public void StartupOpensTheMenuAfterHalfASecond_RestartRetries_ExitQuits()
     {
         Play("wait 0.45");
         Assert.Equal("startup", LastScene);
@@ -57,7 +57,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_MenuIntroDressesSuit21AndAsksQuitInTheSystemLanguage()
+    public void MenuIntroDressesSuit21AndAsksQuitInTheSystemLanguage()
     {
         Assert.Contains("text: Text: Quit?", Play("wait 3"));
         Assert.Equal("21_1_1", Find("Peppa/body/head").GetComponent<SpriteRenderer>().sprite.name);
@@ -73,7 +73,7 @@ public class JobTests
     [Theory]
     [InlineData("Play easy", C_Enums.Level.Easy)]
     [InlineData("Play hard", C_Enums.Level.Hard)]
-    public void Job3_PlayOpensTheLivingRoomWithTheLevel(string button, C_Enums.Level level)
+    public void PlayOpensTheLivingRoomWithTheLevel(string button, C_Enums.Level level)
     {
         Play("wait 1", "press " + button);
         Assert.Equal("LivingRoom", LastScene);
@@ -81,7 +81,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_RateAndMoreGamesOpenTheMarket_AddClicks()
+    public void RateAndMoreGamesOpenTheMarket_AddClicks()
     {
         Play("wait 1", "press Rate", "press More games");
         Assert.Equal(new[] { "url: market://details?id=com.example.carnivalapp", "url: market://search?q=pub:Example+Publisher" }, Lines("url:"));
@@ -90,7 +90,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_ExitOpensTheDialog_NoClosesIt_YesQuits()
+    public void ExitOpensTheDialog_NoClosesIt_YesQuits()
     {
         Play("wait 1", "press Exit", "wait 0.6");
         Assert.Equal(0, Find("Canvas/Menu/ExitDialog").transform.localPosition.y);
@@ -103,7 +103,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_LivingRoomNarratesAtHomeThenTheCarLeaves_EscapeToMenu_TapSkipsAfterThreeWins()
+    public void LivingRoomNarratesAtHomeThenTheCarLeaves_EscapeToMenu_TapSkipsAfterThreeWins()
     {
         var text = Play("wait 1", "press Play easy", "wait 0.1");
         Assert.Equal("bg_home", Find("bg").GetComponent<SpriteRenderer>().sprite.name);
@@ -122,7 +122,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_RideShowsTheNextShopThenTheShop_OrTheLivingRoomAfterAWin()
+    public void RideShowsTheNextShopThenTheShop_OrTheLivingRoomAfterAWin()
     {
         Play("wait 1", "press Play easy", "wait 5");
         int shop = C_Scene2Controll._numShop;
@@ -141,7 +141,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_AlignerWidensThePanelOnAWiderScreenOnly()
+    public void AlignerWidensThePanelOnAWiderScreenOnly()
     {
         Play("wait 1");
         Assert.Equal(0, ((RectTransform)Find("Canvas/Menu/Buttons").transform).sizeDelta.x);
@@ -159,7 +159,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_FinalCutSceneAtHomeThenTheFinalScene()
+    public void FinalCutSceneAtHomeThenTheFinalScene()
     {
         Play("wait 1");
         UnityEngine.SceneManagement.SceneManager.LoadScene("LivingRoom2");
@@ -173,7 +173,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_SoundTogglesAreKeptAcrossScenes()
+    public void SoundTogglesAreKeptAcrossScenes()
     {
         Play("wait 1", "press Settings", "press Music", "press Sound");
         Assert.Equal("music_off", Find("Canvas/SoundPanel/Music").GetComponent<UnityEngine.UI.Image>().sprite.name);
@@ -189,7 +189,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_TapsOpenThePasswordWindow_1606OpensThePanel_CancelGoesToTheFirstScene()
+    public void TapsOpenThePasswordWindow_1606OpensThePanel_CancelGoesToTheFirstScene()
     {
         Play("wait 1");
         for (int i = 0; i < 7; i++) Run("click Canvas/Logo");

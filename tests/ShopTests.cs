@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8-11 through the example's scene builders and command runner.
-public class ShopJobTests
+// The costume shop and the cash box, through the example's scene builders and command runner.
+public class ShopTests
 {
     readonly StringWriter output = new StringWriter();
 
