@@ -8,7 +8,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
-        [NonSerialized] internal bool activeSelf0 = true, keep;
+        [NonSerialized] internal bool _activeSelf = true, keep;
         [NonSerialized] internal string scene;
         public string tag = "Untagged";
 
@@ -25,15 +25,15 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
-        public bool activeSelf => activeSelf0;
-        public bool activeInHierarchy => !destroyed && activeSelf0 && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeSelf => _activeSelf;
+        public bool activeInHierarchy => !destroyed && _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
-            if (value == activeSelf0) return;
+            if (value == _activeSelf) return;
             var before = Engine.ActiveBehaviours(this);
-            activeSelf0 = value;
+            _activeSelf = value;
             if (value) Engine.Activate(this); else Engine.Deactivate(before);
         }
 
@@ -89,8 +89,8 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        [NonSerialized] internal GameObject gameObject0;
-        public GameObject gameObject { get => gameObject0; internal set => gameObject0 = value; }
+        [NonSerialized] internal GameObject _gameObject;
+        public GameObject gameObject { get => _gameObject; internal set => _gameObject = value; }
         internal virtual void OnAdded() { }
         public Transform transform => gameObject?.transform;
         internal override string GetName() => gameObject?.name;
@@ -117,27 +117,27 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        [NonSerialized] internal Transform parent0;
+        [NonSerialized] internal Transform _parent;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition, localScale = Vector3.one, localEulerAngles;
 
         internal void Adopt(Transform o)
         {
             localPosition = o.localPosition; localScale = o.localScale; localEulerAngles = o.localEulerAngles;
-            children = o.children; foreach (var c in children) c.parent0 = this;
-            parent0 = o.parent0;
-            if (parent0 != null) parent0.children[parent0.children.IndexOf(o)] = this;
+            children = o.children; foreach (var c in children) c._parent = this;
+            _parent = o._parent;
+            if (_parent != null) _parent.children[_parent.children.IndexOf(o)] = this;
         }
 
-        public Transform parent { get => parent0; set => SetParent(value, true); }
+        public Transform parent { get => _parent; set => SetParent(value, true); }
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            if (p == parent0) return;
+            if (p == _parent) return;
             Vector3 pos = position, sc = lossyScale, eu = eulerAngles;
             var before = Engine.ActiveBehaviours(gameObject);
-            parent0?.children.Remove(this);
-            parent0 = p;
+            _parent?.children.Remove(this);
+            _parent = p;
             p?.children.Add(this);
             if (worldPositionStays) { position = pos; eulerAngles = eu; localScale = Div(sc, p == null ? Vector3.one : p.lossyScale, localScale); }
             Engine.Reparented(gameObject, before);
@@ -146,18 +146,18 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parent0 == null ? localPosition : parent0.position + Vector3.Scale(parent0.lossyScale, localPosition);
-            set => localPosition = parent0 == null ? value : Div(value - parent0.position, parent0.lossyScale, localPosition);
+            get => _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition);
+            set => localPosition = _parent == null ? value : Div(value - _parent.position, _parent.lossyScale, localPosition);
         }
-        public Vector3 lossyScale => parent0 == null ? localScale : Vector3.Scale(parent0.lossyScale, localScale);
+        public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
         public Vector3 eulerAngles
         {
-            get => parent0 == null ? localEulerAngles : parent0.eulerAngles + localEulerAngles;
-            set => localEulerAngles = parent0 == null ? value : value - parent0.eulerAngles;
+            get => _parent == null ? localEulerAngles : _parent.eulerAngles + localEulerAngles;
+            set => localEulerAngles = _parent == null ? value : value - _parent.eulerAngles;
         }
         public void Translate(Vector3 v) => position += v;
 
-        public Transform root => parent0 == null ? this : parent0.root;
+        public Transform root => _parent == null ? this : _parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public Transform Find(string path)

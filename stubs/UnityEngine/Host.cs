@@ -231,8 +231,8 @@ namespace UnityEngine
                     foreach (var c in g.components) c.destroyed = true;
                     g.destroyed = true; all.Remove(g);
                 }
-                go.transform.parent0?.children.Remove(go.transform);
-                go.transform.parent0 = null;
+                go.transform._parent?.children.Remove(go.transform);
+                go.transform._parent = null;
             }
             else if (obj is Component c && c is not Transform)
             {

@@ -71,7 +71,7 @@ namespace UnityEngine
             internal GameObject Structure(GameObject src)
             {
                 var go = new GameObject(src.name, src.transform.GetType());
-                go.tag = src.tag; go.activeSelf0 = src.activeSelf;
+                go.tag = src.tag; go._activeSelf = src.activeSelf;
                 map[src] = go; map[src.transform] = go.transform;
                 foreach (var c in src.components)
                     if (c is not Transform)
