@@ -351,7 +351,7 @@ namespace OBTAVEL {
         if (Application.platform == RuntimePlatform.Android)
           AdmobAd.Instance().LoadBannerAd(this.banner_type, this.banner_position, Vector2.zero, true, extras, tagging);
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
-          AdmobAd.Instance().LoadBannerAd(this.banner_type, (int) ((double) Screen.height * 0.5 - (double) adSizeInPixels.y * 0.5), (int) ((double) Screen.width * 0.25 - (double) adSizeInPixels.x * 0.25), true, extras, tagging);
+          AdmobAd.Instance().LoadBannerAd(this.banner_type, (int) (Screen.height * 0.5 - adSizeInPixels.y * 0.5), (int) (Screen.width * 0.25 - adSizeInPixels.x * 0.25), true, extras, tagging);
       } catch (Exception ex) {
         // A thrown plugin error is treated like a failed load, which starts the retry logic.
         this.LogMessage("LoadBanner exception: " + ex.Message, true);
