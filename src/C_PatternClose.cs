@@ -25,7 +25,7 @@ public class C_PatternClose : MonoBehaviour
     }
 
 
-    public void f_DressPattern(int num)
+    public void f_DressPattern(int suit)
     {
         if (C_Scene3Controll.mv_need_suit != 1 && type == C_Enums.Type.OnPeppa)
         {
@@ -35,7 +35,7 @@ public class C_PatternClose : MonoBehaviour
         for (int i = 0; i < ml_Top1Items.Count; i++)
         {
             string[] info = f_Parse(ml_Top1Items[i].name);
-            if (info[0].Equals(num.ToString()))
+            if (info[0].Equals(suit.ToString()))
             {
                 switch (info[2])
                 {
@@ -43,7 +43,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_head.GetComponent<SpriteRenderer>().sprite = ml_Top1Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.headdress);
+                            f_SetPartProperty(suit, C_Enums.typeItems.headdress);
                         }
                         else
                         {
@@ -54,7 +54,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_body.GetComponent<SpriteRenderer>().sprite = ml_Top1Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.body);
+                            f_SetPartProperty(suit, C_Enums.typeItems.body);
                         }
                         else
                         {
@@ -65,7 +65,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_thing.GetComponent<SpriteRenderer>().sprite = ml_Top1Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.hand);
+                            f_SetPartProperty(suit, C_Enums.typeItems.hand);
                         }
                         else
                         {
@@ -79,7 +79,7 @@ public class C_PatternClose : MonoBehaviour
         for (int i = 0; i < ml_Top2Items.Count; i++)
         {
             string[] info = f_Parse(ml_Top2Items[i].name);
-            if (info[0].Equals(num.ToString()))
+            if (info[0].Equals(suit.ToString()))
             {
                 switch (info[2])
                 {
@@ -87,7 +87,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_head.GetComponent<SpriteRenderer>().sprite = ml_Top2Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.headdress);
+                            f_SetPartProperty(suit, C_Enums.typeItems.headdress);
                         }
                         else
                         {
@@ -98,7 +98,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_body.GetComponent<SpriteRenderer>().sprite = ml_Top2Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.body);
+                            f_SetPartProperty(suit, C_Enums.typeItems.body);
                         }
                         else
                         {
@@ -109,7 +109,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_thing.GetComponent<SpriteRenderer>().sprite = ml_Top2Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.hand);
+                            f_SetPartProperty(suit, C_Enums.typeItems.hand);
                         }
                         else
                         {
@@ -123,7 +123,7 @@ public class C_PatternClose : MonoBehaviour
         for (int i = 0; i < ml_Top3Items.Count; i++)
         {
             string[] info = f_Parse(ml_Top3Items[i].name);
-            if (info[0].Equals(num.ToString()))
+            if (info[0].Equals(suit.ToString()))
             {
                 switch (info[2])
                 {
@@ -131,7 +131,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_head.GetComponent<SpriteRenderer>().sprite = ml_Top3Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.headdress);
+                            f_SetPartProperty(suit, C_Enums.typeItems.headdress);
                         }
                         else
                         {
@@ -142,7 +142,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_body.GetComponent<SpriteRenderer>().sprite = ml_Top3Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.body);
+                            f_SetPartProperty(suit, C_Enums.typeItems.body);
                         }
                         else
                         {
@@ -153,7 +153,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_thing.GetComponent<SpriteRenderer>().sprite = ml_Top3Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.hand);
+                            f_SetPartProperty(suit, C_Enums.typeItems.hand);
                         }
                         else
                         {
@@ -167,7 +167,7 @@ public class C_PatternClose : MonoBehaviour
         for (int i = 0; i < ml_Top4Items.Count; i++)
         {
             string[] info = f_Parse(ml_Top4Items[i].name);
-            if (info[0].Equals(num.ToString()))
+            if (info[0].Equals(suit.ToString()))
             {
                 switch (info[2])
                 {
@@ -175,7 +175,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_head.GetComponent<SpriteRenderer>().sprite = ml_Top4Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.headdress);
+                            f_SetPartProperty(suit, C_Enums.typeItems.headdress);
                         }
                         else
                         {
@@ -186,7 +186,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_body.GetComponent<SpriteRenderer>().sprite = ml_Top4Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.body);
+                            f_SetPartProperty(suit, C_Enums.typeItems.body);
                         }
                         else
                         {
@@ -197,7 +197,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_thing.GetComponent<SpriteRenderer>().sprite = ml_Top4Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.hand);
+                            f_SetPartProperty(suit, C_Enums.typeItems.hand);
                         }
                         else
                         {
@@ -211,7 +211,7 @@ public class C_PatternClose : MonoBehaviour
         for (int i = 0; i < ml_Top5Items.Count; i++)
         {
             string[] info = f_Parse(ml_Top5Items[i].name);
-            if (info[0].Equals(num.ToString()))
+            if (info[0].Equals(suit.ToString()))
             {
                 switch (info[2])
                 {
@@ -219,7 +219,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_head.GetComponent<SpriteRenderer>().sprite = ml_Top5Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.headdress);
+                            f_SetPartProperty(suit, C_Enums.typeItems.headdress);
                         }
                         else
                         {
@@ -230,7 +230,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_body.GetComponent<SpriteRenderer>().sprite = ml_Top5Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.body);
+                            f_SetPartProperty(suit, C_Enums.typeItems.body);
                         }
                         else
                         {
@@ -241,7 +241,7 @@ public class C_PatternClose : MonoBehaviour
                         mv_thing.GetComponent<SpriteRenderer>().sprite = ml_Top5Items[i];
                         if (type == C_Enums.Type.OnPeppa)
                         {
-                            f_SetPartProperty(num, C_Enums.typeItems.hand);
+                            f_SetPartProperty(suit, C_Enums.typeItems.hand);
                         }
                         else
                         {
@@ -253,11 +253,11 @@ public class C_PatternClose : MonoBehaviour
         }
 
         for (int i = 0; i < ml_leg.Count; i++)
-            ml_leg[i].GetComponent<SpriteRenderer>().sprite = f_FindSprite(num + "_2");
+            ml_leg[i].GetComponent<SpriteRenderer>().sprite = f_FindSprite(suit + "_2");
 
         if (type == C_Enums.Type.OnPeppa)
         {
-            f_SetPartProperty(num, C_Enums.typeItems.boots);
+            f_SetPartProperty(suit, C_Enums.typeItems.boots);
         }
         else
         {
@@ -273,33 +273,33 @@ public class C_PatternClose : MonoBehaviour
         return null;
     }
 
-    private void f_SetPartProperty(int num, C_Enums.typeItems type)
+    private void f_SetPartProperty(int suit, C_Enums.typeItems type)
     {
         switch (type)
         {
             case C_Enums.typeItems.body:
-                mv_body.transform.localPosition = ml_OnPeppaPositionItem[num - 1].mp_body;
-                mv_body.transform.localScale = ml_OnPeppaPositionItem[num - 1].ms_body;
+                mv_body.transform.localPosition = ml_OnPeppaPositionItem[suit - 1].mp_body;
+                mv_body.transform.localScale = ml_OnPeppaPositionItem[suit - 1].ms_body;
                 break;
 
             case C_Enums.typeItems.boots:
                 for (int i = 0; i < ml_leg.Count; i++)
                 {
-                    ml_leg[i].transform.localPosition = ml_OnPeppaPositionItem[num - 1].mp_leg;
+                    ml_leg[i].transform.localPosition = ml_OnPeppaPositionItem[suit - 1].mp_leg;
                 }
 
                 break;
 
             case C_Enums.typeItems.hand:
-                mv_thing.transform.localPosition = ml_OnPeppaPositionItem[num - 1].mp_thing;
-                mv_thing.transform.localScale = ml_OnPeppaPositionItem[num - 1].ms_thing;
+                mv_thing.transform.localPosition = ml_OnPeppaPositionItem[suit - 1].mp_thing;
+                mv_thing.transform.localScale = ml_OnPeppaPositionItem[suit - 1].ms_thing;
                 mv_thing.transform.localEulerAngles = new Vector3(mv_thing.transform.eulerAngles.x,
-                    mv_thing.transform.eulerAngles.y, ml_OnPeppaPositionItem[num - 1].mr_z);
+                    mv_thing.transform.eulerAngles.y, ml_OnPeppaPositionItem[suit - 1].mr_z);
                 break;
 
             case C_Enums.typeItems.headdress:
-                mv_head.transform.localPosition = ml_OnPeppaPositionItem[num - 1].mp_head;
-                mv_head.transform.localScale = ml_OnPeppaPositionItem[num - 1].ms_head;
+                mv_head.transform.localPosition = ml_OnPeppaPositionItem[suit - 1].mp_head;
+                mv_head.transform.localScale = ml_OnPeppaPositionItem[suit - 1].ms_head;
                 break;
         }
     }
